@@ -1,0 +1,5 @@
+namespace Carbon.UI.Unity {
+
+    public delegate void DataProviderUpdateDelegate();
+    public delegate void DataBinderPostUpdate();
+}
