@@ -25,8 +25,8 @@ namespace Carbon.UI.Unity
             FunctionHandlerName = def.FunctionHandlerName;
             MethodName = def.MethodName;
             ActionEventType = def.ActionEventType;
-            for (int x = 0; x < MethodParameters.Count; ++x)
-                MethodParameters.Add(MethodParameters[x]);
+            for (int x = 0; x < def.MethodParameters?.Count; ++x)
+                MethodParameters.Add(def.MethodParameters[x]);
         }
 
         public UIComponentBindingDef(UIComponentBindingDef toClone)

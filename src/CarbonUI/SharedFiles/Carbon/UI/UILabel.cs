@@ -253,7 +253,7 @@ namespace Carbon.UI.Unity
 
         void UpdateText()
         {
-            FireEvent(UIChangeEvent.Get(this));
+            FireEvent(UIChangeEvent.Get(this, 0, 0));
             FireEvent(UITextChangeEvent.Get(this, m_Text));
 
             m_TextField.text = string.IsNullOrEmpty(m_FormatString) ? m_Text : String.Format(m_FormatString, m_Text);

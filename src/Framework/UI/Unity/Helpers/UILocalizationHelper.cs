@@ -20,7 +20,7 @@ namespace Carbon.UI.Unity
 			{
 				foreach (UIComponentBindingDef dataBinding in bindingGroup.DataBindings)
 				{
-					if (dataBinding.Type == UIComponentBindingDef.ProviderType.View && 
+					if (dataBinding.Type == UIDataBinding.BindingType.Property && 
 					    dataBinding.ViewPropertyName == kTextViewPropertyName)
 					{
 						return true;

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 namespace Carbon.UI.Unity
 {
 	[AddComponentMenu("Carbon/UI/Controls/UIDropDown")]
-	[CarbonUnityEditorInfo("[Summary]The default UIDropDown provides UIList that contains all\nselectable element as UIListItem. When an element is selected, m_Content \nwill be hidden and UIDataBinder data get set.\n\nHowever, what if you don't have the data to populate UIList or update the UILabel\non the UIButton itself. You can still manipulate the UIDropDown by doing the following:\n\n-Simulate closing content panel: Add OnForceHideContent EventBinding on Left\nClick of an item.\n-Simulate button label updating: Use UIIntSelector or UITabbedPanel that maps\nwith an item's User Data to enable/disable objects", height: 150)]
+	[CarbonUnityEditorInfo("[Summary]The default UIDropDown provides UIList that contains all\nselectable element as UIListItem. When an element is selected, m_Content \nwill be hidden and UIDataBinder data get set.\n\nHowever, what if you don't have the data to populate UIList or update the UILabel\non the UIButton itself. You can still manipulate the UIDropDown by doing the following:\n\n-Simulate closing content panel: Add OnForceHideContent EventBinding on Left\nClick of an item.\n-Simulate button label updating: Use UIIntSelector or UITabbedPanel that maps\nwith an item's User Data to enable/disable objects", displayHeight: 150)]
 	public class UIDropDown : UIWidgetComponent, ISelectHandler, IDeselectHandler
 	{
 		[SerializeField, LinkedProperty("RespondLeftClickOnly"), Tooltip("Only respond  left click for mouse input if true")]

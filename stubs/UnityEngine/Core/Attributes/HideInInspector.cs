@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.HideInInspector (the Unity host is not available here); written from this project's callers.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity's UnityEngine.UnityException (the Unity host is not available here); written from this project's callers.
+using System;
+
+namespace UnityEngine
+{
+	public class UnityException : Exception
+	{
+		public UnityException()
+		{
+		}
+
+		public UnityException(string message)
+			: base(message)
+		{
+		}
+
+		public UnityException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+		}
+	}
+}
