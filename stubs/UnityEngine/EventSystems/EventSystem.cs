@@ -147,21 +147,12 @@ namespace UnityEngine.EventSystems
 			{
 				return result;
 			}
-			T[] candidates = target.GetComponentsInChildren<T>(false);
-			for (int i = 0; i < candidates.Length; i++)
+			target.GetComponents(result);
+			result.RemoveAll(handler =>
 			{
-				Component component = candidates[i] as Component;
-				if (component == null || !ReferenceEquals(component.gameObject, target))
-				{
-					continue;
-				}
-				Behaviour behaviour = component as Behaviour;
-				if (behaviour != null && !behaviour.enabled)
-				{
-					continue;
-				}
-				result.Add(candidates[i]);
-			}
+				Behaviour behaviour = handler as Behaviour;
+				return behaviour != null && !behaviour.isActiveAndEnabled;
+			});
 			return result;
 		}
 

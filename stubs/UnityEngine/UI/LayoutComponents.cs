@@ -16,20 +16,14 @@ namespace UnityEngine.UI
 			{
 				return result;
 			}
-			T[] all = gameObject.GetComponentsInChildren<T>(true);
-			for (int i = 0; i < all.Length; i++)
+			gameObject.GetComponents(result);
+			if (enabledOnly)
 			{
-				Component component = all[i] as Component;
-				if (component == null || !ReferenceEquals(component.gameObject, gameObject))
+				result.RemoveAll(item =>
 				{
-					continue;
-				}
-				Behaviour behaviour = component as Behaviour;
-				if (enabledOnly && behaviour != null && !behaviour.enabled)
-				{
-					continue;
-				}
-				result.Add(all[i]);
+					Behaviour behaviour = item as Behaviour;
+					return behaviour != null && !behaviour.enabled;
+				});
 			}
 			return result;
 		}
