@@ -67,6 +67,7 @@ namespace Carbon.UI.Unity
             {
                 mCachedValuesToClear.Add(keyValue.Value);
             }
+            mCachedValues.Clear();
 
             foreach (TUIData dataValue in mCachedValuesToClear)
             {

@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using Xunit;
+using T = Carbon.UI.Unity.UIEvent.EventType;
+
+namespace Carbon.UI.Unity.Tests
+{
+	public class UIMovieTests : UITestHost
+	{
+		private readonly List<T> mFired = new List<T>();
+
+		private UIMovie Movie(bool active = true, bool autoPlay = false, bool loop = false, bool hold = false)
+		{
+			UIMovie movie = Create<UIMovie>("Movie", null, false);
+			Host.SetField(movie, "m_AutoPlay", autoPlay);
+			Host.SetField(movie, "m_Loop", loop);
+			Host.SetField(movie, "m_WrapModeHold", hold);
+			foreach (T type in new[] { T.PlayMovie, T.StopMovie, T.PauseMovie, T.MovieFinish })
+			{
+				movie.RegisterEvent(type, e => mFired.Add(e.Type));
+			}
+			movie.gameObject.SetActive(active);
+			Host.RunFrame();
+			return movie;
+		}
+
+		[Fact]
+		public void MovieGivesPlayerClipAndTargetOfItsSize()
+		{
+			UIMovie movie = Movie();
+			VideoClip clip = new VideoClip(320, 180, 1.0);
+			movie.Movie = clip;
+
+			Assert.Same(clip, movie.VideoPlayer.clip);
+			Assert.Equal(VideoRenderMode.RenderTexture, movie.VideoPlayer.renderMode);
+			RenderTexture target = movie.VideoPlayer.targetTexture;
+			Assert.Equal((320, 180), (target.width, target.height));
+			Assert.Same(target, movie.GetComponent<RawImage>().texture);
+			Assert.False(movie.IsPlaying);
+		}
+
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void AutoPlayPlaysOnlyOnActiveObject(bool active)
+		{
+			UIMovie movie = Movie(active, autoPlay: true);
+			movie.Movie = new VideoClip();
+
+			Assert.Equal(active, movie.IsPlaying);
+			Assert.Equal(active ? new[] { T.PlayMovie } : new T[0], mFired);
+		}
+
+		[Theory]
+		[InlineData("Play", T.PlayMovie)]
+		[InlineData("Stop", T.StopMovie)]
+		[InlineData("Pause", T.PauseMovie)]
+		public void DataEventsFireOnlyWithClip(string handler, T expected)
+		{
+			UIMovie movie = Create<UIMovie>("Movie", null, false);
+			Host.SetField(movie, "m_EventBindings", new List<UIEventBinding> { new UIEventBinding(T.UserEvent, UIEventBinding.HandlerType.Strict, movie.gameObject, "UIMovie/" + handler) });
+			movie.RegisterEvent(expected, e => mFired.Add(e.Type));
+			movie.gameObject.SetActive(true);
+			Host.RunFrame();
+
+			movie.TriggerEvent(T.UserEvent);
+			Assert.Empty(mFired);
+			movie.Movie = new VideoClip();
+			movie.TriggerEvent(T.UserEvent);
+			Assert.Equal(new[] { expected }, mFired);
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void AtClipEndOnlyNonLoopingMovieFinishes(bool loop)
+		{
+			UIMovie movie = Movie(loop: loop);
+			movie.Movie = new VideoClip(4, 4, 0.05);
+			movie.Play();
+			Host.RunFrames(5);
+
+			Assert.Equal(loop, movie.IsPlaying);
+			Assert.Equal(loop ? new[] { T.PlayMovie } : new[] { T.PlayMovie, T.MovieFinish, T.StopMovie }, mFired);
+		}
+
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void DisabledWhilePlayingResumesWhenEnabled(bool playing)
+		{
+			UIMovie movie = Movie();
+			movie.Movie = new VideoClip();
+			if (playing)
+			{
+				movie.Play();
+			}
+			movie.gameObject.SetActive(false);
+			movie.gameObject.SetActive(true);
+
+			Assert.Equal(playing, movie.IsPlaying);
+		}
+
+		[Fact]
+		public void PlaybackSpeedFollowsTimeScale()
+		{
+			UIMovie movie = Movie();
+			Time.timeScale = 0.5f;
+			Host.RunFrame();
+
+			Assert.Equal(0.5f, movie.VideoPlayer.playbackSpeed);
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ImageShownWhilePlayingUnlessHeld(bool hold)
+		{
+			UIMovie movie = Movie(hold: hold);
+			RawImage image = movie.GetComponent<RawImage>();
+			movie.Movie = new VideoClip();
+			Host.RunFrame();
+			Assert.Equal(hold, image.enabled);
+
+			movie.Play();
+			Host.RunFrame();
+			Assert.True(image.enabled);
+		}
+
+		[Fact]
+		public void FadeInRaisesAlphaToOneAndResetClearsIt()
+		{
+			UIMovie movie = Movie();
+			RawImage image = movie.GetComponent<RawImage>();
+			movie.ResetAplha(null);
+			movie.FadeIn(null);
+			Host.RunFrame();
+			Assert.Equal(0.02f, image.color.a, 4);
+
+			Host.RunFrames(60);
+			float alpha = image.color.a;
+			Host.RunFrame();
+			Assert.InRange(alpha, 1f, 1.02f);
+			Assert.Equal(alpha, image.color.a);
+
+			movie.ResetAplha(null);
+			Assert.Equal(new Color(1f, 1f, 1f, 0f), image.color);
+		}
+	}
+}
