@@ -284,7 +284,7 @@ namespace Carbon.UI.Unity
             float final = starting + ((ending - starting) * percent);
             if (!string.IsNullOrEmpty(m_FormatString))
             {
-                Text = string.Format(m_FormatString, final);
+                Text = final.ToString();
             }
             else
             {
