@@ -1,119 +1,107 @@
 // Stand-in for Unity's UnityEngine.Resources (the Unity host is not available here); written from this project's callers.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
 	/// <summary>
-	/// Loads assets shipped in the project's Resources folders: <c>&lt;Application.dataPath&gt;/Resources</c> first, then any
-	/// other folder named Resources below <c>Application.dataPath</c> (as Unity merges them). The path has no extension and
-	/// uses '/'. A Unity YAML asset <c>&lt;path&gt;.asset</c> (a ScriptableObject) is read with its field values; another file
-	/// named <c>&lt;path&gt;.&lt;ext&gt;</c> gives a blank placeholder (a texture sized from its PNG header, a GameObject, ...).
-	/// Returns null when no such file exists or it is not of the asked type. Loading the same asset again returns the same
-	/// object until it is destroyed or <see cref="Host.Reset"/> is called.
+	/// Loads the ScriptableObject assets in <c>&lt;Application.dataPath&gt;/Resources</c>. <c>Load("a/b")</c> reads the Unity YAML
+	/// file a/b.asset: the class is the one its <c>m_EditorClassIdentifier: &lt;Assembly&gt;::&lt;Namespace.Type&gt;</c> line names,
+	/// and each <c>  m_Field: value</c> line sets the serialized field of that name to the plain value (string, number,
+	/// bool written 0/1, enum); object references such as <c>{fileID: 0}</c> stay null. Other lines are skipped.
 	/// </summary>
 	public static class Resources
 	{
-		private static readonly AssetCache s_Loaded = new AssetCache();
-
-		static Resources()
-		{
-			Host.Resetting += ResetStatics;
-		}
-
+		/// <summary>The asset at <paramref name="path"/> (no extension, '/' between folders), or null when there is no such file.</summary>
 		public static Object Load(string path)
 		{
-			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			if (systemTypeInstance == null)
-			{
-				throw new ArgumentNullException("systemTypeInstance");
-			}
-			string file = FindFile(path);
-			if (file == null)
+			string file = Path.Combine(Application.dataPath, "Resources", path + ".asset");
+			if (!File.Exists(file))
 			{
 				return null;
 			}
 
-			return s_Loaded.Load(file, systemTypeInstance);
-		}
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			foreach (string line in File.ReadAllLines(file))
+			{
+				int colon = line.IndexOf(": ", StringComparison.Ordinal);
+				if (line.StartsWith("  m_", StringComparison.Ordinal) && colon > 0)
+				{
+					values[line.Substring(2, colon - 2)] = line.Substring(colon + 2).Trim();
+				}
+			}
 
-		private static string FindFile(string path)
-		{
-			string dataPath = Application.dataPath;
-			if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(dataPath) || !Directory.Exists(dataPath))
+			string className;
+			Type type = values.TryGetValue("m_EditorClassIdentifier", out className) ? FindType(className) : null;
+			if (type == null)
 			{
 				return null;
 			}
+			ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(type);
+			foreach (KeyValuePair<string, string> entry in values)
+			{
+				FieldInfo field = FindSerializedField(type, entry.Key);
+				if (field != null)
+				{
+					field.SetValue(asset, Parse(entry.Value, field.FieldType));
+				}
+			}
+			string assetName;
+			asset.name = values.TryGetValue("m_Name", out assetName) ? assetName : Path.GetFileNameWithoutExtension(file);
+			return asset;
+		}
 
-			string relative = path.Replace('\\', '/').Trim('/');
-			List<string> roots = new List<string>();
-			string main = Path.Combine(dataPath, "Resources");
-			if (Directory.Exists(main))
+		// "<Assembly>::<Namespace.Type>", looked up in the loaded assemblies.
+		private static Type FindType(string classIdentifier)
+		{
+			string typeName = classIdentifier.Substring(classIdentifier.IndexOf("::", StringComparison.Ordinal) + 2);
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				roots.Add(Path.GetFullPath(main));
-			}
-			try
-			{
-				EnumerationOptions options = new EnumerationOptions { RecurseSubdirectories = true, IgnoreInaccessible = true };
-				List<string> others = new List<string>(Directory.EnumerateDirectories(dataPath, "Resources", options));
-				others.Sort(StringComparer.Ordinal);
-				foreach (string other in others)
+				Type type = assembly.GetType(typeName);
+				if (type != null)
 				{
-					string full = Path.GetFullPath(other);
-					if (!roots.Contains(full))
-					{
-						roots.Add(full);
-					}
-				}
-			}
-			catch (IOException)
-			{
-			}
-
-			foreach (string root in roots)
-			{
-				string basePath = Path.Combine(root, relative.Replace('/', Path.DirectorySeparatorChar));
-				string asset = basePath + ".asset";
-				if (File.Exists(asset))
-				{
-					return asset;
-				}
-				string directory = Path.GetDirectoryName(basePath);
-				if (!Directory.Exists(directory))
-				{
-					continue;
-				}
-				string fileName = Path.GetFileName(basePath);
-				List<string> matches = new List<string>();
-				foreach (string candidate in Directory.EnumerateFiles(directory, fileName + ".*"))
-				{
-					if (Path.GetFileNameWithoutExtension(candidate) == fileName && !candidate.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
-					{
-						matches.Add(candidate);
-					}
-				}
-				if (matches.Count > 0)
-				{
-					matches.Sort(StringComparer.Ordinal);
-					return matches[0];
+					return type;
 				}
 			}
 			return null;
 		}
 
-		private static void ResetStatics()
+		// A public or [SerializeField] instance field of the class or its bases.
+		private static FieldInfo FindSerializedField(Type type, string name)
 		{
-			s_Loaded.Clear();
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				FieldInfo field = t.GetField(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (field != null && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+				{
+					return field;
+				}
+			}
+			return null;
+		}
+
+		private static object Parse(string text, Type type)
+		{
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				return null;
+			}
+			if (type == typeof(string))
+			{
+				return text;
+			}
+			if (type == typeof(bool))
+			{
+				return text == "1";
+			}
+			if (type.IsEnum)
+			{
+				return Enum.Parse(type, text);
+			}
+			return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}
 	}
 }
