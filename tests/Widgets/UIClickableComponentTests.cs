@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using T = Carbon.UI.Unity.UIEvent.EventType;
+
+namespace Carbon.UI.Unity.Tests
+{
+	public class UIClickableComponentTests : WidgetTestHost
+	{
+		private UIClickableComponent NewClickable(params (string, object)[] fields)
+		{
+			UIClickableComponent clickable = Wake(Make<UIClickableComponent>("C", null, fields));
+			Record(clickable, T.LeftClick);
+			return clickable;
+		}
+
+		[Theory]
+		[InlineData("m_Clickable", true, true, "C LeftClick")]
+		[InlineData("m_Clickable", true, false, null)]
+		[InlineData("m_Clickable", false, true, null)]
+		[InlineData("m_Disabled", true, true, null)]
+		public void DownAndUpWhileOver_Click(string field, bool value, bool over, string expected)
+		{
+			UIClickableComponent clickable = NewClickable((field, value));
+			PointerEventData data = Ptr();
+			if (over)
+			{
+				clickable.OnPointerEnter(data);
+			}
+			clickable.OnPointerDown(data);
+			clickable.OnPointerUp(data);
+
+			Assert.Equal(expected == null ? new string[0] : new[] { expected }, mSeen);
+		}
+
+		[Fact]
+		public void SecondClickWithinHalfASecondAndAHandler_IsADoubleClick()
+		{
+			UIClickableComponent clickable = NewClickable();
+			Record(clickable, T.DoubleLeftClick);
+			Click(clickable);
+			Click(clickable);
+			Host.RunFrame(0.6f);
+			Click(clickable);
+			Host.RunFrame(0.6f);
+			Click(clickable);
+
+			Assert.Equal(new[] { "C LeftClick", "C DoubleLeftClick", "C LeftClick", "C LeftClick" }, mSeen);
+		}
+
+		[Fact]
+		public void Animator_GetsMouseDownOverAndClickableEachFrame()
+		{
+			Animator animator = Create<Animator>("Animator");
+			UIClickableComponent clickable = NewClickable(("m_Animator", animator));
+			clickable.OnPointerEnter(Ptr());
+			clickable.OnPointerDown(Ptr());
+			Host.RunFrame();
+			Assert.True(animator.GetBool("MouseDown") && animator.GetBool("MouseOver") && animator.GetBool("Clickable"));
+
+			clickable.Clickable = false;
+			Host.RunFrame();
+
+			Assert.False(animator.GetBool("MouseDown") || animator.GetBool("Clickable"));
+		}
+	}
+}
