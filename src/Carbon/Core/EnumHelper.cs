@@ -16,10 +16,6 @@ namespace Carbon.Core
 
 			public static Enum ToEnum(T value)
 			{
-				if (!typeof(T).IsEnum)
-				{
-					throw new ArgumentException(String.Format("{0} is not an enum type", typeof(T).FullName), "value");
-				}
 				return (Enum)(object)value;
 			}
 		}

@@ -18,10 +18,6 @@ namespace Carbon.Core
 
 			public Channel(string name)
 			{
-				if (String.IsNullOrEmpty(name))
-				{
-					throw new ArgumentException("A log channel needs a name", "name");
-				}
 				mName = name;
 			}
 
@@ -33,9 +29,7 @@ namespace Carbon.Core
 
 		public static void Exception(Channel channel, Exception exception)
 		{
-			string channelName = channel != null ? channel.Name : "Default";
-			string text = exception != null ? exception.ToString() : "(null exception)";
-			UnityEngine.Debug.LogError(String.Format("[{0}] {1}", channelName, text));
+			UnityEngine.Debug.LogError(String.Format("[{0}] {1}", channel.Name, exception));
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Carbon.Core
 	{
 		public static readonly StreamableAssetDescriptor kNoAsset = default(StreamableAssetDescriptor);
 
-		public static readonly IEqualityComparer<StreamableAssetDescriptor> kDefaultComparer = new DescriptorComparer();
+		public static readonly IEqualityComparer<StreamableAssetDescriptor> kDefaultComparer = EqualityComparer<StreamableAssetDescriptor>.Default;
 
 		[SerializeField]
 		private string m_AssetBundleToLoad;
@@ -47,8 +47,7 @@ namespace Carbon.Core
 
 		public bool Equals(StreamableAssetDescriptor other)
 		{
-			return String.Equals(AssetBundleToLoad, other.AssetBundleToLoad, StringComparison.Ordinal) &&
-				String.Equals(PathToAssetInBundle, other.PathToAssetInBundle, StringComparison.Ordinal);
+			return AssetBundleToLoad == other.AssetBundleToLoad && PathToAssetInBundle == other.PathToAssetInBundle;
 		}
 
 		public override bool Equals(object obj)
@@ -58,25 +57,7 @@ namespace Carbon.Core
 
 		public override int GetHashCode()
 		{
-			return HashCode.Combine(StringComparer.Ordinal.GetHashCode(AssetBundleToLoad), StringComparer.Ordinal.GetHashCode(PathToAssetInBundle));
-		}
-
-		public override string ToString()
-		{
-			return IsValid() ? AssetBundleToLoad + ":" + PathToAssetInBundle : "(no asset)";
-		}
-
-		private sealed class DescriptorComparer : IEqualityComparer<StreamableAssetDescriptor>
-		{
-			public bool Equals(StreamableAssetDescriptor x, StreamableAssetDescriptor y)
-			{
-				return x.Equals(y);
-			}
-
-			public int GetHashCode(StreamableAssetDescriptor obj)
-			{
-				return obj.GetHashCode();
-			}
+			return HashCode.Combine(AssetBundleToLoad, PathToAssetInBundle);
 		}
 	}
 }

@@ -9,52 +9,17 @@ namespace Carbon.Core
 	/// </summary>
 	public static class StringBuilderPool
 	{
-		private const int kInitialBuilderCapacity = 64;
-		private const int kMaxPooledBuilderCapacity = 4096;
-		private const int kMaxPooledBuilders = 32;
-
-		private static readonly object sLock = new object();
-		private static readonly Stack<StringBuilder> sFree = new Stack<StringBuilder>(kMaxPooledBuilders);
-		private static readonly HashSet<StringBuilder> sFreeSet = new HashSet<StringBuilder>(ReferenceEqualityComparer.Instance);
+		private static readonly Stack<StringBuilder> sFree = new Stack<StringBuilder>();
 
 		public static TempStringBuilder Reserve()
 		{
-			StringBuilder builder = null;
-			lock (sLock)
-			{
-				if (sFree.Count > 0)
-				{
-					builder = sFree.Pop();
-					sFreeSet.Remove(builder);
-				}
-			}
-			return new TempStringBuilder(builder ?? new StringBuilder(kInitialBuilderCapacity));
+			return new TempStringBuilder(sFree.Count > 0 ? sFree.Pop() : new StringBuilder());
 		}
 
 		internal static void Release(StringBuilder builder)
 		{
-			if (builder == null)
-			{
-				return;
-			}
-
-			lock (sLock)
-			{
-				// A builder given back twice (e.g. through a copied TempStringBuilder) must not be handed out twice
-				if (sFreeSet.Contains(builder))
-				{
-					return;
-				}
-
-				builder.Clear();
-				if (builder.Capacity > kMaxPooledBuilderCapacity || sFree.Count >= kMaxPooledBuilders)
-				{
-					return;
-				}
-
-				sFree.Push(builder);
-				sFreeSet.Add(builder);
-			}
+			builder.Clear();
+			sFree.Push(builder);
 		}
 	}
 }

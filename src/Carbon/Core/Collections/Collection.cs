@@ -6,8 +6,7 @@ namespace Carbon.Core.Collections
 {
 	/// <summary>
 	/// The engine's list type. Its members are plain (non-virtual), so a derived collection may redeclare the indexer,
-	/// Insert, RemoveAt, Add, Clear and Remove and map its own IList&lt;T&gt; onto them; the members it leaves alone
-	/// (Count, IsReadOnly, Contains, CopyTo, IndexOf, GetEnumerator) are taken from here.
+	/// Insert, RemoveAt, Add, Clear and Remove and map its own IList&lt;T&gt; onto them.
 	/// </summary>
 	public class Collection<T> : IList<T>
 	{
@@ -20,10 +19,6 @@ namespace Carbon.Core.Collections
 
 			public ComparisonComparer(Comparison<T> comparison)
 			{
-				if (comparison == null)
-				{
-					throw new ArgumentNullException("comparison");
-				}
 				mComparison = comparison;
 			}
 
@@ -34,7 +29,6 @@ namespace Carbon.Core.Collections
 		}
 
 		private readonly List<T> mItems;
-		private readonly bool mIsReadOnly;
 
 		public Collection()
 		{
@@ -48,16 +42,7 @@ namespace Carbon.Core.Collections
 
 		public Collection(IEnumerable<T> items)
 		{
-			if (items == null)
-			{
-				throw new ArgumentNullException("items");
-			}
 			mItems = new List<T>(items);
-		}
-
-		internal Collection(IEnumerable<T> items, bool isReadOnly) : this(items)
-		{
-			mIsReadOnly = isReadOnly;
 		}
 
 		public int Count
@@ -67,66 +52,47 @@ namespace Carbon.Core.Collections
 
 		public bool IsReadOnly
 		{
-			get { return mIsReadOnly; }
+			get { return false; }
 		}
 
 		public T this[int index]
 		{
 			get { return mItems[index]; }
-			set
-			{
-				CheckWritable();
-				mItems[index] = value;
-			}
+			set { mItems[index] = value; }
 		}
 
 		public void Add(T item)
 		{
-			CheckWritable();
 			mItems.Add(item);
 		}
 
 		public void AddRange(IEnumerable<T> items)
 		{
-			CheckWritable();
-			if (items == null)
-			{
-				throw new ArgumentNullException("items");
-			}
 			mItems.AddRange(items);
 		}
 
 		public void Insert(int index, T item)
 		{
-			CheckWritable();
 			mItems.Insert(index, item);
 		}
 
 		public void InsertRange(int index, IEnumerable<T> items)
 		{
-			CheckWritable();
-			if (items == null)
-			{
-				throw new ArgumentNullException("items");
-			}
 			mItems.InsertRange(index, items);
 		}
 
 		public bool Remove(T item)
 		{
-			CheckWritable();
 			return mItems.Remove(item);
 		}
 
 		public void RemoveAt(int index)
 		{
-			CheckWritable();
 			mItems.RemoveAt(index);
 		}
 
 		public void Clear()
 		{
-			CheckWritable();
 			mItems.Clear();
 		}
 
@@ -145,12 +111,8 @@ namespace Carbon.Core.Collections
 			mItems.CopyTo(array, arrayIndex);
 		}
 
-		/// <summary>
-		/// Sorts the whole collection with the default comparer of T.
-		/// </summary>
 		public void Sort()
 		{
-			CheckWritable();
 			mItems.Sort();
 		}
 
@@ -160,7 +122,6 @@ namespace Carbon.Core.Collections
 		/// </summary>
 		public void Sort(IComparer<T> comparer, int index, int count)
 		{
-			CheckWritable();
 			mItems.Sort(index, count, comparer);
 		}
 
@@ -174,12 +135,5 @@ namespace Carbon.Core.Collections
 			return mItems.GetEnumerator();
 		}
 
-		private void CheckWritable()
-		{
-			if (mIsReadOnly)
-			{
-				throw new NotSupportedException("The collection is read-only");
-			}
-		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text;
 
@@ -11,7 +10,7 @@ namespace Carbon.Core.IO
 	{
 		public static bool Exists(string path)
 		{
-			return !String.IsNullOrEmpty(path) && System.IO.File.Exists(path);
+			return System.IO.File.Exists(path);
 		}
 
 		/// <summary>
@@ -20,10 +19,6 @@ namespace Carbon.Core.IO
 		/// </summary>
 		public static TextReader OpenText(string path, bool detectEncodingFromByteOrderMarks)
 		{
-			if (String.IsNullOrEmpty(path))
-			{
-				throw new ArgumentException("A file path is required", "path");
-			}
 			return new StreamReader(path, Encoding.UTF8, detectEncodingFromByteOrderMarks);
 		}
 	}

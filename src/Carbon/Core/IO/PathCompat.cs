@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 
 namespace Carbon.Core.IO
@@ -10,15 +9,6 @@ namespace Carbon.Core.IO
 	{
 		public static string Combine(string path1, string path2)
 		{
-			if (path1 == null)
-			{
-				throw new ArgumentNullException("path1");
-			}
-			if (path2 == null)
-			{
-				throw new ArgumentNullException("path2");
-			}
-
 			if (path1.Length == 0 || Path.IsPathRooted(path2))
 			{
 				return path2;

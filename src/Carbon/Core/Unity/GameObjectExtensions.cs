@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Carbon.Core.Unity
@@ -11,11 +10,6 @@ namespace Carbon.Core.Unity
 		/// </summary>
 		public static void SetActiveExt(this GameObject gameObject, bool active)
 		{
-			if (gameObject == null)
-			{
-				throw new ArgumentNullException("gameObject");
-			}
-
 			if (gameObject.activeSelf != active)
 			{
 				gameObject.SetActive(active);

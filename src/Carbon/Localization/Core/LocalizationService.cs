@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Carbon.Localization.Core
@@ -13,11 +12,7 @@ namespace Carbon.Localization.Core
 
 		public LocalizationService(IDictionary<string, string> strings)
 		{
-			if (strings == null)
-			{
-				throw new ArgumentNullException("strings");
-			}
-			mStrings = new Dictionary<string, string>(strings, StringComparer.Ordinal);
+			mStrings = new Dictionary<string, string>(strings);
 		}
 
 		/// <summary>
