@@ -4,10 +4,9 @@ using System;
 namespace LitJson
 {
 	/// <summary>
-	/// Marks a field or property that JSON mapping leaves alone. <see cref="Usage"/> says in which direction:
-	/// <see cref="ToJson"/>, <see cref="FromJson"/> or both (<c>ToJson | FromJson</c>).
+	/// Marks a field or property that JSON mapping leaves alone, in the directions <see cref="Usage"/> names.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class JsonIgnore : Attribute
 	{
 		public const int ToJson = 1;
