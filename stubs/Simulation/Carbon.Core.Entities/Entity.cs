@@ -22,11 +22,6 @@ namespace Carbon.Core.Entities
 		/// <param name="elements">The elements the entity carries, found by type with <see cref="GetBuffedElement{TElement}"/>.</param>
 		public Entity(int id, EntityLifetimeStage lifetimeStage, IEnumerable<AbilityView> abilityViews, params object[] elements)
 		{
-			if (id == 0)
-			{
-				throw new ArgumentOutOfRangeException(nameof(id), "Id 0 is reserved for Entity<T>.None.");
-			}
-
 			Id = id;
 			LifetimeStage = lifetimeStage;
 			AbilityViews = abilityViews != null ? new List<AbilityView>(abilityViews) : new List<AbilityView>();
@@ -69,11 +64,6 @@ namespace Carbon.Core.Entities
 		public override int GetHashCode()
 		{
 			return Id;
-		}
-
-		public override string ToString()
-		{
-			return Id == 0 ? "Entity(None)" : "Entity(" + Id + ")";
 		}
 
 		public static bool operator ==(Entity<T> a, Entity<T> b)

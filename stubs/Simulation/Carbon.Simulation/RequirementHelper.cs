@@ -1,5 +1,4 @@
 // Stand-in for the game simulation's Carbon.Simulation.RequirementHelper<T> (the game simulation is not part of this library); written from this project's callers.
-using System;
 using Carbon.Simulation.Data;
 
 namespace Carbon.Simulation
@@ -13,26 +12,12 @@ namespace Carbon.Simulation
 		/// </summary>
 		public static bool CheckRequirements(RequirementValidator<T> validator, RequirementContext<T> context, RequirementAttributes requirement, bool clearContextObjects)
 		{
-			if (requirement == null)
+			bool met = requirement.Condition(context.Entity.Id, context.Commander.Id);
+			if (clearContextObjects)
 			{
-				throw new ArgumentNullException(nameof(requirement));
+				validator.GetContextObjectScratchpad().Clear();
 			}
-			if (requirement.Condition == null)
-			{
-				throw new InvalidOperationException("RequirementAttributes.Condition is not set.");
-			}
-
-			try
-			{
-				return requirement.Condition(context.Entity.Id, context.Commander.Id);
-			}
-			finally
-			{
-				if (clearContextObjects && validator != null)
-				{
-					validator.GetContextObjectScratchpad().Clear();
-				}
-			}
+			return met;
 		}
 	}
 }
