@@ -40,7 +40,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(40f, 0.25f)]
 		[InlineData(0f, 1f)]
-		public void Initialisation_ShowsTheStartingValue(float max, float fill)
+		public void InitialisationShowsTheStartingValue(float max, float fill)
 		{
 			NewController(10f, 20f, max, format: "{0} pts");
 
@@ -52,7 +52,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, 8f, 0f, 4f, 0.5f, "6")]
 		[InlineData(false, 0f, 8f, 4f, 1f, "2")]
 		[InlineData(false, 8f, 0f, 1f, 8f, "4")]
-		public void TriggerIncrementing_TicksThroughTheCurveAtTheRate(bool percentBased, float start, float end, float increase, float decrease, string shown)
+		public void TriggerIncrementingTicksThroughTheCurveAtTheRate(bool percentBased, float start, float end, float increase, float decrease, string shown)
 		{
 			UIIncrementalComponentController controller = NewController(start, end, 8f, percentBased, increase, decrease);
 
@@ -64,7 +64,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(false, 4)]
 		[InlineData(true, 1)]
-		public void Ticking_EndsAtTheEndingValueAndFiresTrigger(bool finish, int frames)
+		public void TickingEndsAtTheEndingValueAndFiresTrigger(bool finish, int frames)
 		{
 			UIIncrementalComponentController controller = NewController(end: 10f, max: 20f);
 
@@ -82,7 +82,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Disabling_StopsTheTicking()
+		public void DisablingStopsTheTicking()
 		{
 			UIIncrementalComponentController controller = NewController(increase: 0.5f);
 			controller.TriggerIncrementing(null);
@@ -102,7 +102,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("StartingValue", 4f, "6")]
 		[InlineData("EndingValue", 16f, "8")]
 		[InlineData("MaxValue", 16f, "4")]
-		public void ChangingStartEndOrMax_ResetsThePercent(string property, float value, string shown)
+		public void ChangingStartEndOrMaxResetsThePercent(string property, float value, string shown)
 		{
 			UIIncrementalComponentController controller = NewController();
 			controller.TriggerIncrementing(null);

@@ -26,7 +26,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(null, "5")]
 		[InlineData("{0} pts", "5 pts")]
-		public void Text_ShowsThroughFormatAndNotifiesOnlyOnChange(string format, string shown)
+		public void TextShowsThroughFormatAndNotifiesOnlyOnChange(string format, string shown)
 		{
 			UILabel label = NewLabel(("m_FormatString", format));
 			List<string> seen = new List<string>();
@@ -42,7 +42,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Color_ColoursText()
+		public void ColorColoursText()
 		{
 			UILabel label = NewLabel();
 
@@ -54,7 +54,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void AnimatedColor_IsReappliedEachFrameOnlyWhenAllowed(bool allow)
+		public void AnimatedColorIsReappliedEachFrameOnlyWhenAllowed(bool allow)
 		{
 			UILabel label = NewLabel(("m_AllowAnimateColor", allow));
 
@@ -67,7 +67,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void PreferredSize_IsTextSizeOrSizeDelta(bool useTextSize)
+		public void PreferredSizeIsTextSizeOrSizeDelta(bool useTextSize)
 		{
 			UILabel label = NewLabel(("m_UseTextSizeForLayout", useTextSize));
 			label.RectTransform.sizeDelta = new Vector2(300f, 40f);

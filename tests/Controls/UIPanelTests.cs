@@ -19,7 +19,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(0.5f, true)]
 		[InlineData(0f, false)]
-		public void Alpha_SetsTheCanvasGroupAndBlocksRaycastsAboveZero(float alpha, bool blocks)
+		public void AlphaSetsTheCanvasGroupAndBlocksRaycastsAboveZero(float alpha, bool blocks)
 		{
 			UIPanel panel = Create<UIPanel>("Panel");
 			CanvasGroup group = panel.gameObject.AddComponent<CanvasGroup>();
@@ -31,7 +31,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void FEAndHUDPanels_AreRegisteredWhileInitialised()
+		public void FEAndHUDPanelsAreRegisteredWhileInitialised()
 		{
 			AssertRegisteredWhileInitialised<UIFEPanel>();
 			AssertRegisteredWhileInitialised<UIHUDPanel>();
@@ -57,7 +57,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void InputService_IsBoundAndUnbound()
+		public void InputServiceIsBoundAndUnbound()
 		{
 			UIPanel panel = Create<UIPanel>("Panel");
 			InputService service = new InputService();

@@ -8,7 +8,7 @@ namespace Carbon.UI.Unity.Tests
 	public class UIProgressBarTests : UITestHost
 	{
 		[Fact]
-		public void ValueAndColor_FillAndColourTheImage()
+		public void ValueAndColorFillAndColourTheImage()
 		{
 			UIProgressBar bar = Create<UIProgressBar>("Bar", null, false);
 			Host.SetField(bar, "m_Value", 0.3f);
@@ -27,7 +27,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(Image.FillMethod.Horizontal, 1, -50f, 0f)]
 		[InlineData(Image.FillMethod.Vertical, 0, 0f, 25f)]
 		[InlineData(Image.FillMethod.Vertical, 1, 0f, -25f)]
-		public void EndOfProgressAnchor_SitsAtTheFillsEnd(Image.FillMethod method, int origin, float x, float y)
+		public void EndOfProgressAnchorSitsAtTheFillsEnd(Image.FillMethod method, int origin, float x, float y)
 		{
 			UIProgressBar bar = Create<UIProgressBar>("Bar", null, false);
 			RectTransform anchor = (RectTransform)new GameObject("End", typeof(RectTransform)).transform;

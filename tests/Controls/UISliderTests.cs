@@ -23,7 +23,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ValueAndRange_SetTheSliderWithoutFiring()
+		public void ValueAndRangeSetTheSliderWithoutFiring()
 		{
 			UISlider slider = NewSlider();
 
@@ -39,7 +39,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, 0f, 0.7f, new[] { 0.7f })]
 		[InlineData(true, 0.5f, 0.5f, new float[0])]
 		[InlineData(false, 0f, 0.7f, new float[0])]
-		public void UserMovingTheSlider_FiresChangeFloatValueOnceInitialised(bool binder, float value, float moved, float[] fired)
+		public void UserMovingTheSliderFiresChangeFloatValueOnceInitialised(bool binder, float value, float moved, float[] fired)
 		{
 			if (!binder)
 			{

@@ -27,7 +27,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Text_GoesToTheStylesField()
+		public void TextGoesToTheStylesField()
 		{
 			UITextInput input = NewInput(("m_Text", "hi"));
 			UITextInputStyle style = Create<UITextInputStyle>("Style2");
@@ -41,7 +41,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void UserFocusingTypingAndSubmitting_FireEventsAndSetSelected()
+		public void UserFocusingTypingAndSubmittingFireEventsAndSetSelected()
 		{
 			UITextInput input = NewInput();
 			List<string> seen = new List<string>();
@@ -59,7 +59,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Disabled_DeactivatesFieldAndEnablingActivatesIt()
+		public void DisabledDeactivatesFieldAndEnablingActivatesIt()
 		{
 			UITextInput input = NewInput();
 			mField.ActivateInputField();
@@ -75,7 +75,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, false, true)]
 		[InlineData(true, true, false)]
 		[InlineData(false, false, false)]
-		public void FocusWhileAvailable_KeepsFieldActiveWhileEnabled(bool focus, bool disabled, bool focused)
+		public void FocusWhileAvailableKeepsFieldActiveWhileEnabled(bool focus, bool disabled, bool focused)
 		{
 			NewInput(("m_FocusWhileAvailable", focus), ("m_Disabled", disabled));
 			mField.DeactivateInputField();
@@ -86,7 +86,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void GetConsumeAndClearInput_ReadAndEmptyTheField()
+		public void GetConsumeAndClearInputReadAndEmptyTheField()
 		{
 			UITextInput input = NewInput();
 			mField.text = "abc";

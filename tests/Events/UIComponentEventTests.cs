@@ -31,7 +31,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void FireEvent_CallsHandlersOfItsTypeThenReleasesTheEventToItsPool()
+		public void FireEventCallsHandlersOfItsTypeThenReleasesTheEventToItsPool()
 		{
 			UIPanel panel = NewPanel(UIEvent.EventType.Hide);
 			UIComponent.EventHandler removed = e => mSeen.Add(UIEvent.EventType.Refresh);
@@ -50,7 +50,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void TriggerEvent_FiresTheTypesItsSwitchNamesAndNothingForOthers()
+		public void TriggerEventFiresTheTypesItsSwitchNamesAndNothingForOthers()
 		{
 			UIPanel panel = NewPanel();
 			var unnamed = new[] { UIEvent.EventType.SceneLoad, UIEvent.EventType.TextChange, UIEvent.EventType.RightClick,
@@ -66,7 +66,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void DisabledVisibleAndTrigger_FireOnChangeAndTriggerOnFirstSet()
+		public void DisabledVisibleAndTriggerFireOnChangeAndTriggerOnFirstSet()
 		{
 			UIPanel panel = NewPanel(UIEvent.EventType.ComponentDisabled, UIEvent.EventType.ComponentEnabled,
 				UIEvent.EventType.Show, UIEvent.EventType.Hide, UIEvent.EventType.Trigger);
@@ -91,7 +91,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
-		public void Deactivating_FiresMouseOutWhenOverThenOnDisable_AndActivatingFiresOnEnable(bool over)
+		public void DeactivatingFiresMouseOutWhenOverThenOnDisableAndActivatingFiresOnEnable(bool over)
 		{
 			UIPanel panel = NewPanel(UIEvent.EventType.MouseOut, UIEvent.EventType.GameObjectOnDisable, UIEvent.EventType.GameObjectOnEnable);
 			if (over)
@@ -112,7 +112,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void PointerEnterAndExit_SetMouseOverAndFireOverAndOut()
+		public void PointerEnterAndExitSetMouseOverAndFireOverAndOut()
 		{
 			UIPanel panel = NewPanel(UIEvent.EventType.MouseOver, UIEvent.EventType.MouseOut);
 			var data = new PointerEventData(EventSystem.current);
@@ -128,7 +128,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void Dragging_FiresDragEventsOnlyWhenDraggable(bool draggable)
+		public void DraggingFiresDragEventsOnlyWhenDraggable(bool draggable)
 		{
 			UIPanel panel = NewPanel(UIEvent.EventType.BeginDrag, UIEvent.EventType.Drag, UIEvent.EventType.EndDrag);
 			panel.Draggable = draggable;
@@ -144,7 +144,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Start_InitialisesOnlyWhenTheBinderExists()
+		public void StartInitialisesOnlyWhenTheBinderExists()
 		{
 			UIDataBinder.Instance = null;
 			UIPanel panel = Create<UIPanel>("Panel");
@@ -160,7 +160,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
-		public void TeardownOrDestroy_ReleasesBindingsAndHandlers(bool destroy)
+		public void TeardownOrDestroyReleasesBindingsAndHandlers(bool destroy)
 		{
 			UILabel label = Create<UILabel>("Label", null, false);
 			TextMeshProUGUI text = Create<TextMeshProUGUI>("Text", label);

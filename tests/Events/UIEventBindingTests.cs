@@ -17,7 +17,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("UIPanel/TurnOnGameObject", false, true)]
 		[InlineData("UIPanel/ToggleGameObject", true, false)]
 		[InlineData("UIPanel/ToggleGameObject", false, true)]
-		public void StrictBindingFromPrefab_CallsTheTargetsMethodOnceInitialised(string handler, bool active, bool expected)
+		public void StrictBindingFromPrefabCallsTheTargetsMethodOnceInitialised(string handler, bool active, bool expected)
 		{
 			UIPanel target = Create<UIPanel>("Target", null, active);
 			UIPanel owner = Create<UIPanel>("Owner", null, false);
@@ -33,7 +33,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void FlexibleBindingAddedAfterInitialisation_FindsTheComponentOnAnAncestorAtOnce()
+		public void FlexibleBindingAddedAfterInitialisationFindsTheComponentOnAnAncestorAtOnce()
 		{
 			UIPanel root = Create<UIPanel>("Root");
 			UILabel owner = Create<UILabel>("Owner", Create<RectTransform>("Middle", root), false);
@@ -54,7 +54,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(UIEventBinding.HandlerType.Strict, true, "UILabel/TurnOffGameObject")]
 		[InlineData(UIEventBinding.HandlerType.Strict, false, "UIPanel/TurnOffGameObject")]
 		[InlineData(UIEventBinding.HandlerType.Flexible, false, "UILabel/TurnOffGameObject")]
-		public void BindingNamingNoComponent_RegistersNothing(UIEventBinding.HandlerType kind, bool withTarget, string handler)
+		public void BindingNamingNoComponentRegistersNothing(UIEventBinding.HandlerType kind, bool withTarget, string handler)
 		{
 			UIPanel owner = Create<UIPanel>("Owner");
 			Host.RunFrame();

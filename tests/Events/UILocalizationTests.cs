@@ -71,7 +71,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("UIListItem")]
 		[InlineData("UITextInput")]
 		[InlineData("UIScrollView")]
-		public void Component_RegistersOnInitialisationAndUnregistersOnTeardown(string kind)
+		public void ComponentRegistersOnInitialisationAndUnregistersOnTeardown(string kind)
 		{
 			UIComponent component = New(kind);
 			Assert.Equal(new object[] { component }, mRegistered);
@@ -86,7 +86,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("UILabel")]
 		[InlineData("UIListItem")]
 		[InlineData("UITextInput")]
-		public void Registrar_LocalisesTextAndFontAndRefreshesLayout(string kind)
+		public void RegistrarLocalisesTextAndFontAndRefreshesLayout(string kind)
 		{
 			New(kind);
 			ILocalizableComponent c = Assert.Single(mRegistered);
@@ -109,7 +109,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(false, true, false, 30, false, 30)]
 		[InlineData(false, false, false, 0, true, 72)]
 		[InlineData(false, false, true, 30, true, 72)]
-		public void SetTextAutoSize_FollowsTheFontRules(bool isDefault, bool disable, bool defaultAuto, float size, bool auto, float max)
+		public void SetTextAutoSizeFollowsTheFontRules(bool isDefault, bool disable, bool defaultAuto, float size, bool auto, float max)
 		{
 			TextMeshProUGUI text = Create<TextMeshProUGUI>("Text");
 			TMP_FontAsset defaultFont = ScriptableObject.CreateInstance<TMP_FontAsset>();
@@ -125,7 +125,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true, 20)]
 		[InlineData(false, 30)]
-		public void SetTextSize_ResetsOnlyTheDefaultFontsSize(bool isDefault, float expected)
+		public void SetTextSizeResetsOnlyTheDefaultFontsSize(bool isDefault, float expected)
 		{
 			TextMeshProUGUI text = Create<TextMeshProUGUI>("Text");
 			TMP_FontAsset defaultFont = ScriptableObject.CreateInstance<TMP_FontAsset>();
@@ -141,7 +141,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, "Text", true)]
 		[InlineData(true, "Color", false)]
 		[InlineData(false, "Text", false)]
-		public void HasDataBoundText_OnlyForAPropertyBindingOfText(bool property, string view, bool expected)
+		public void HasDataBoundTextOnlyForAPropertyBindingOfText(bool property, string view, bool expected)
 		{
 			UILabel label = Create<UILabel>("Label", null, false);
 			Bind(label, UIDataBindingData.ContextType.Inherited, "", "",

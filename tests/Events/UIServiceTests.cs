@@ -23,7 +23,7 @@ namespace Carbon.UI.Unity.Tests
 		private static readonly StreamableAssetDescriptor kBlank = new StreamableAssetDescriptor("textures", "blank.png");
 
 		[Fact]
-		public void Registrar_IsToldOfEarlierAndLaterComponentsAndRemovalsOnce()
+		public void RegistrarIsToldOfEarlierAndLaterComponentsAndRemovalsOnce()
 		{
 			var registrar = new Registrar();
 			Thing a = new Thing { Name = "a" }, b = new Thing { Name = "b" };
@@ -43,7 +43,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void LoadAsset_CountsReferencesAndUnusedTexturesAreUnloaded()
+		public void LoadAssetCountsReferencesAndUnusedTexturesAreUnloaded()
 		{
 			Texture texture = UIService.Instance.LoadAsset<Texture>(kBlank);
 			Assert.Same(texture, UIService.Instance.LoadAsset<Texture>(kBlank));
@@ -63,7 +63,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(false, "textures")]
 		[InlineData(true, "")]
-		public void LoadAsset_IsNullWithoutManagerOrWithInvalidDescriptor(bool manager, string bundle)
+		public void LoadAssetIsNullWithoutManagerOrWithInvalidDescriptor(bool manager, string bundle)
 		{
 			if (!manager)
 			{
@@ -74,7 +74,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void PostSubtitleEvent_RaisesOnUITriggerSubtitle()
+		public void PostSubtitleEventRaisesOnUITriggerSubtitle()
 		{
 			var seen = new List<(string, bool)>();
 			UITriggerSubtitle handler = (id, show) => seen.Add((id, show));

@@ -46,7 +46,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void FixedColumns_ExpandCellsToTheWidthInRowsOfActiveChildren()
+		public void FixedColumnsExpandCellsToTheWidthInRowsOfActiveChildren()
 		{
 			Layout(Grid.Constraint.FixedColumnCount, 3, Grid.Corner.UpperLeft, Grid.Axis.Horizontal);
 
@@ -60,7 +60,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(Grid.Constraint.FixedColumnCount, 3, Grid.Corner.UpperLeft, Grid.Axis.Vertical, 155f, 170f, 170f, 65f, new float[] { 0, 0, 0, 35, 165, 0, 165, 35 })]
 		[InlineData(Grid.Constraint.FixedRowCount, 2, Grid.Corner.UpperLeft, Grid.Axis.Horizontal, 155f, 110f, 110f, 65f, new float[] { 0, 0, 165, 0, 0, 35, 165, 35 })]
 		[InlineData(Grid.Constraint.Flexible, 1, Grid.Corner.UpperLeft, Grid.Axis.Vertical, 155f, 50f, 110f, 30f, new float[] { 0, 0, 0, 35, 0, 70, 165, 0 })]
-		public void CornerAxisAndConstraint_PlaceCellsAsComputed(Grid.Constraint constraint, int count, Grid.Corner corner, Grid.Axis axis, float width, float minWidth, float preferredWidth, float minHeight, float[] xy)
+		public void CornerAxisAndConstraintPlaceCellsAsComputed(Grid.Constraint constraint, int count, Grid.Corner corner, Grid.Axis axis, float width, float minWidth, float preferredWidth, float minHeight, float[] xy)
 		{
 			Layout(constraint, count, corner, axis);
 

@@ -14,7 +14,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void EachFrame_ShowsTwoDigitTimeLeftToNextWeek()
+		public void EachFrameShowsTwoDigitTimeLeftToNextWeek()
 		{
 			QuestTimeExtensions timer = Create<QuestTimeExtensions>("Timer", null, false);
 			TextMeshProUGUI[] fields = new TextMeshProUGUI[4];

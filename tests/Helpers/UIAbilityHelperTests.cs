@@ -61,7 +61,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Categorized_GivesShownButtonsOfCurrentStageLayout()
+		public void CategorizedGivesShownButtonsOfCurrentStageLayout()
 		{
 			Button call = NewButton(5, ButtonOperationType.Call);
 			Button callMet = NewButton(6, ButtonOperationType.Call, true);
@@ -88,7 +88,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Categorized_GivesNothingWithoutControllableEntityOrLayout()
+		public void CategorizedGivesNothingWithoutControllableEntityOrLayout()
 		{
 			Button call = NewButton(5, ButtonOperationType.Call);
 			AbilityLayoutCollectionAttributes layouts = new AbilityLayoutCollectionAttributes(Group(EntityLifetimeStage.Alive, new AbilityButtonCategoryAttributes("Main", call)));
@@ -101,7 +101,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Uncategorized_GivesViewsWhoseAbilityIsInNoLayout()
+		public void UncategorizedGivesViewsWhoseAbilityIsInNoLayout()
 		{
 			Entity<Pres> entity = NewEntity(EntityLifetimeStage.Alive, new AbilityLayoutCollectionAttributes(
 				Group(EntityLifetimeStage.Alive, new AbilityButtonCategoryAttributes("Main", NewButton(1, ButtonOperationType.Call))),

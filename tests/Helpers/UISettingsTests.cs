@@ -8,7 +8,7 @@ namespace Carbon.UI.Unity.Tests
 	public class UISettingsTests : UITestHost
 	{
 		[Fact]
-		public void Instance_LoadsShippedSettingsAsset()
+		public void InstanceLoadsShippedSettingsAsset()
 		{
 			string root = AppContext.BaseDirectory;
 			while (!Directory.Exists(Path.Combine(root, "src")))

@@ -27,7 +27,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("m_InvertMouseInput", true, Btn.Left, null)]
 		[InlineData("m_Disabled", true, Btn.Left, null)]
 		[InlineData("m_Clickable", false, Btn.Left, null)]
-		public void Click_FiresPerButtonAndInputSettings(string field, object value, Btn pressed, string expected)
+		public void ClickFiresPerButtonAndInputSettings(string field, object value, Btn pressed, string expected)
 		{
 			UIButton button = NewButton("B", (field, value));
 
@@ -37,7 +37,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SecondClickWithinHalfASecond_IsADoubleClickOnlyWithAHandler()
+		public void SecondClickWithinHalfASecondIsADoubleClickOnlyWithAHandler()
 		{
 			UIButton button = NewButton("B");
 			Click(button);
@@ -54,7 +54,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Toggle_FlipsSelectedPerClick()
+		public void ToggleFlipsSelectedPerClick()
 		{
 			UIButton button = NewButton("B", ("m_Behavior", "Toggle"));
 			Click(button);
@@ -66,7 +66,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Radio_SelectsTheClickedButtonOnlyInItsGroup()
+		public void RadioSelectsTheClickedButtonOnlyInItsGroup()
 		{
 			UIButton a = NewButton("A", ("m_Behavior", "Radio"), ("m_Group", 9));
 			UIButton b = NewButton("B", ("m_Behavior", "Radio"), ("m_Group", 9));
@@ -80,7 +80,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void TextAndTexture_GoToTheChildren()
+		public void TextAndTextureGoToTheChildren()
 		{
 			UIButton button = NewButton("B");
 			Texture2D texture = new Texture2D(1, 1);
@@ -94,7 +94,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Handlers_SelectDisableEnableAndPassSelection()
+		public void HandlersSelectDisableEnableAndPassSelection()
 		{
 			UIButton button = NewButton("B", ("m_Behavior", "Toggle"));
 			UIEvent any = UISelectEvent.Get(button);

@@ -19,7 +19,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("m_Clickable", true, false, null)]
 		[InlineData("m_Clickable", false, true, null)]
 		[InlineData("m_Disabled", true, true, null)]
-		public void DownAndUpWhileOver_Click(string field, bool value, bool over, string expected)
+		public void DownAndUpWhileOverClick(string field, bool value, bool over, string expected)
 		{
 			UIClickableComponent clickable = NewClickable((field, value));
 			PointerEventData data = Ptr();
@@ -34,7 +34,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SecondClickWithinHalfASecondAndAHandler_IsADoubleClick()
+		public void SecondClickWithinHalfASecondAndAHandlerIsADoubleClick()
 		{
 			UIClickableComponent clickable = NewClickable();
 			Record(clickable, T.DoubleLeftClick);
@@ -49,7 +49,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Animator_GetsMouseDownOverAndClickableEachFrame()
+		public void AnimatorGetsMouseDownOverAndClickableEachFrame()
 		{
 			Animator animator = Create<Animator>("Animator");
 			UIClickableComponent clickable = NewClickable(("m_Animator", animator));

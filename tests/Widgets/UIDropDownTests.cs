@@ -33,7 +33,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData("again")]
 		[InlineData("item")]
 		[InlineData("force")]
-		public void ButtonClick_OpensAndSelectsTheDropDownThenEachWayCloses(string how)
+		public void ButtonClickOpensAndSelectsTheDropDownThenEachWayCloses(string how)
 		{
 			UIDropDown dropDown = NewDropDown(("m_SelectButtonOnOpen", true));
 			Assert.False(mContent.enabled);
@@ -59,7 +59,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ListSelection_GivesAnExplicitButtonTheItemsData()
+		public void ListSelectionGivesAnExplicitButtonTheItemsData()
 		{
 			NewDropDown();
 			Fill(mList, "a", "b");
@@ -76,7 +76,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, true, Btn.Right, true)]
 		[InlineData(true, true, Btn.Left, false)]
 		[InlineData(false, false, Btn.Right, true)]
-		public void InputSettings_ChooseTheButtonEventThatOpens(bool leftOnly, bool invert, Btn pressed, bool opens)
+		public void InputSettingsChooseTheButtonEventThatOpens(bool leftOnly, bool invert, Btn pressed, bool opens)
 		{
 			NewDropDown(("m_RespondLeftClickOnly", leftOnly), ("m_InvertMouseInput", invert));
 

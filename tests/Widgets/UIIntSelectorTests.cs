@@ -28,7 +28,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Awake_ActivatesTheSerializedIdsObjects()
+		public void AwakeActivatesTheSerializedIdsObjects()
 		{
 			NewSelector(3);
 
@@ -38,7 +38,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(1, new[] { true, true, false, false })]
 		[InlineData(2, new[] { false, true, true, false })]
-		public void SelectedId_ActivatesItsObjectsAndDeactivatesTheOthers(int id, bool[] active)
+		public void SelectedIdActivatesItsObjectsAndDeactivatesTheOthers(int id, bool[] active)
 		{
 			NewSelector(3).SelectedId = id;
 
@@ -46,7 +46,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SetSelection_TakesTheOwnersUserDataAndIgnoresAnEmptyOne()
+		public void SetSelectionTakesTheOwnersUserDataAndIgnoresAnEmptyOne()
 		{
 			UIIntSelector selector = NewSelector(3);
 			selector.UserData = "1";

@@ -16,7 +16,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ListItem_TextAndTextureGoToChildrenAndTextIsReappliedEachFrame()
+		public void ListItemTextAndTextureGoToChildrenAndTextIsReappliedEachFrame()
 		{
 			UIListItem item = Make<UIListItem>("Item", null);
 			TextMeshProUGUI text = Create<TextMeshProUGUI>("Text", item);
@@ -34,7 +34,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData("Collapse")]
 		[InlineData("LeaveBlank")]
-		public void Provider_FillsFirstItemsAndHidesTheRest(string invalid)
+		public void ProviderFillsFirstItemsAndHidesTheRest(string invalid)
 		{
 			UIList list = Fill(Wake(NewList(4, ("m_InvalidDataBehavior", invalid))), "a", "b");
 
@@ -47,7 +47,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData("Select", 1)]
 		[InlineData("None", -1)]
-		public void LeftPressOnItem_SelectsPerBehaviourAndFiresItemClick(string behaviour, int selected)
+		public void LeftPressOnItemSelectsPerBehaviourAndFiresItemClick(string behaviour, int selected)
 		{
 			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", behaviour), ("m_SelectFirstItem", false))), "a", "b", "c");
 			Record(list, T.Select, T.ItemClick);
@@ -62,7 +62,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SelectionSetters_FindTheIndex()
+		public void SelectionSettersFindTheIndex()
 		{
 			string c = "c";
 			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", "Select"))), "a", "b", c);
@@ -89,7 +89,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(false, "c", "b", "a")]
 		[InlineData(true, "a", "b", "c")]
-		public void SortAndFilter_RefillItemsKeepingDataOnItsItemWithLinks(bool links, params string[] sorted)
+		public void SortAndFilterRefillItemsKeepingDataOnItsItemWithLinks(bool links, params string[] sorted)
 		{
 			UIList list = Fill(Wake(NewList(3, ("m_MaintainDataObjectLinks", links))), "a", "b", "c");
 
@@ -103,7 +103,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void WithScrollBarAndGrid_ShowsAWindowThatTheWheelMoves()
+		public void WithScrollBarAndGridShowsAWindowThatTheWheelMoves()
 		{
 			UIList list = NewList(3);
 			Host.SetField(list, "m_ScrollBar", NewScrollBar(list));

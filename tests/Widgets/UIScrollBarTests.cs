@@ -37,7 +37,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData("UpArrow", new[] { "0.5>0.4", "0.4>0.3", "0.3>0.2" })]
 		[InlineData("DownArrow", new[] { "0.5>0.6", "0.6>0.7", "0.7>0.8" })]
-		public void HeldArrow_ScrollsAnItemThenRepeatsAfterItsDelay(string arrow, string[] scrolls)
+		public void HeldArrowScrollsAnItemThenRepeatsAfterItsDelay(string arrow, string[] scrolls)
 		{
 			NewBar().ScrollTo(0.5f);
 			mSeen.Clear();
@@ -55,7 +55,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(-80f, 0.9f)]
 		[InlineData(40f, 0.1f)]
 		[InlineData(-30f, 0.5f)]
-		public void TrackPress_PagesTowardsThePress(float y, float value)
+		public void TrackPressPagesTowardsThePress(float y, float value)
 		{
 			NewBar().ScrollTo(0.5f);
 			Host.RunFrame();
@@ -69,7 +69,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ThumbDragAndWheel_ScrollByItems()
+		public void ThumbDragAndWheelScrollByItems()
 		{
 			NewBar();
 			UIButton thumb = Part("Thumb");
@@ -87,7 +87,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void EachFrame_SizesAndPlacesTheThumbAndHidesPartsWithNothingToScroll(bool active)
+		public void EachFrameSizesAndPlacesTheThumbAndHidesPartsWithNothingToScroll(bool active)
 		{
 			NewBar().ScrollTo(0.5f);
 			mActive = active;
@@ -100,7 +100,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ScrollToScrollToItemAndReset_SetTheValueAndTheEndFiresScrollEnd()
+		public void ScrollToScrollToItemAndResetSetTheValueAndTheEndFiresScrollEnd()
 		{
 			NewBar().ScrollToItem(5);
 			mBar.ScrollTo(1f);
@@ -111,7 +111,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void HorizontalOrientation_TurnsTheBar()
+		public void HorizontalOrientationTurnsTheBar()
 		{
 			NewBar().Orientation = UIScrollBar.ScrollOrientation.Horizontal;
 

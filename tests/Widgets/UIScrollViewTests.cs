@@ -24,7 +24,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(300f, false, -50f, 300f)]
 		[InlineData(300f, true, -150f, 300f)]
 		[InlineData(50f, false, -50f, 100f)]
-		public void VerticalScroll_MovesTallContentByValueTimesOverflow(float height, bool autoScroll, float y, float shownHeight)
+		public void VerticalScrollMovesTallContentByValueTimesOverflow(float height, bool autoScroll, float y, float shownHeight)
 		{
 			Wake(NewView("m_VerticalScrollBar", new Vector2(100f, height))).AutoScroll = autoScroll;
 
@@ -37,7 +37,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData("Disable", -100f)]
 		[InlineData("RightToLeft", 100f)]
-		public void HorizontalScroll_MovesWideContentPerDirection(string direction, float x)
+		public void HorizontalScrollMovesWideContentPerDirection(string direction, float x)
 		{
 			Wake(NewView("m_HorizontalScrollBar", new Vector2(300f, 100f), ("m_HorizontalDirection", direction)));
 
@@ -48,7 +48,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ResetScrollView_GoesBackToTheStart()
+		public void ResetScrollViewGoesBackToTheStart()
 		{
 			UIScrollView view = Wake(NewView("m_VerticalScrollBar", new Vector2(100f, 300f)));
 			mBar.ScrollTo(0.5f);
@@ -60,7 +60,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void ListContent_TakesTheWheelThroughTheViewAndItsResizeResetsTheView()
+		public void ListContentTakesTheWheelThroughTheViewAndItsResizeResetsTheView()
 		{
 			UIScrollView view = NewView("m_VerticalScrollBar", new Vector2(100f, 300f));
 			UIList list = mContent.gameObject.AddComponent<UIList>();

@@ -27,7 +27,7 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(true, true, false, -1, false, 7)]
 		[InlineData(false, false, true, 1, false, 1)]
 		[InlineData(false, false, true, 1, true, 2)]
-		public void AnimatorState_FollowsPointerSelectionAndDisabled(bool selected, bool disabled, bool over, int pressed, bool invert, int state)
+		public void AnimatorStateFollowsPointerSelectionAndDisabled(bool selected, bool disabled, bool over, int pressed, bool invert, int state)
 		{
 			UIButton button = NewButton(("m_InvertMouseInput", invert));
 			button.Selected = selected;
@@ -46,7 +46,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SetStyle_ReplacesTheInstanceParentsItAndTakesItsAnimator()
+		public void SetStyleReplacesTheInstanceParentsItAndTakesItsAnimator()
 		{
 			UIButton button = NewButton();
 			UIButtonStyle first = new GameObject("First").AddComponent<UIButtonStyle>();
@@ -62,7 +62,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SpaceKey_FiresEscapeKeydown()
+		public void SpaceKeyFiresEscapeKeydown()
 		{
 			Record(NewButton(), UIEvent.EventType.EscapeKeydown);
 

@@ -30,7 +30,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Initialisation_ShowsTheFirstTab()
+		public void InitialisationShowsTheFirstTab()
 		{
 			NewTabs();
 
@@ -40,7 +40,7 @@ namespace Carbon.UI.Unity.Tests
 		[Theory]
 		[InlineData(true, false, "0 1r 0")]
 		[InlineData(false, true, "0x 1 0x")]
-		public void CurrentTab_ShowsItsPanelAndHidesTheOthers(bool raycasts, bool turnOff, string shown)
+		public void CurrentTabShowsItsPanelAndHidesTheOthers(bool raycasts, bool turnOff, string shown)
 		{
 			UITabbedPanel tabs = NewTabs(("isBlockRaycastsAllowed", raycasts), ("m_TurnOffTabs", turnOff));
 
@@ -50,7 +50,7 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void Handlers_UseTheOwnersUserDataAndTheButtonOneOnlyClicks()
+		public void HandlersUseTheOwnersUserDataAndTheButtonOneOnlyClicks()
 		{
 			UITabbedPanel tabs = NewTabs();
 			UIPanel owner = mPanels[0];

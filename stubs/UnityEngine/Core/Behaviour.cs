@@ -11,18 +11,17 @@ namespace UnityEngine
 			get { return m_Enabled; }
 			set
 			{
-				if (m_Enabled == value)
+				if (m_Enabled != value)
 				{
-					return;
+					m_Enabled = value;
+					Engine.OnEnabledChanged(this);
 				}
-				m_Enabled = value;
-				Engine.OnEnabledChanged(this);
 			}
 		}
 
 		public bool isActiveAndEnabled
 		{
-			get { return EnableSent && !IsDestroyed; }
+			get { return EnableSent; }
 		}
 
 		internal override bool IsEnabledFlag

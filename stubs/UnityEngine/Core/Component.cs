@@ -1,12 +1,10 @@
 // Stand-in for Unity's UnityEngine.Component (the Unity host is not available here); written from this project's callers.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Anything attached to a GameObject. Every component except the Transform receives the messages Unity sends by name
-	// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnTransformParentChanged, OnRectTransformDimensionsChange);
-	// a component that is not a Behaviour counts as always enabled.
+	// Anything attached to a GameObject. Every component receives the messages Unity sends by name (see Engine); a component
+	// that is not a Behaviour counts as always enabled.
 	public class Component : Object
 	{
 		internal GameObject m_GameObject;
@@ -23,13 +21,13 @@ namespace UnityEngine
 
 		public Transform transform
 		{
-			get { return m_GameObject != null ? m_GameObject.transform : null; }
+			get { return m_GameObject.transform; }
 		}
 
-		public string tag
+		public override string name
 		{
-			get { return m_GameObject != null ? m_GameObject.tag : "Untagged"; }
-			set { if (m_GameObject != null) { m_GameObject.tag = value; } }
+			get { return m_GameObject.name; }
+			set { m_GameObject.name = value; }
 		}
 
 		internal virtual bool IsEnabledFlag
@@ -37,119 +35,34 @@ namespace UnityEngine
 			get { return true; }
 		}
 
-		internal override string GetNameCore()
-		{
-			return m_GameObject != null ? m_GameObject.name : base.GetNameCore();
-		}
-
-		internal override void SetNameCore(string value)
-		{
-			if (m_GameObject != null)
-			{
-				m_GameObject.name = value;
-			}
-			else
-			{
-				base.SetNameCore(value);
-			}
-		}
-
-		private GameObject Owner
-		{
-			get
-			{
-				if (m_GameObject == null)
-				{
-					throw new InvalidOperationException("The component " + GetType().Name + " is not attached to a GameObject (or has been destroyed).");
-				}
-				return m_GameObject;
-			}
-		}
-
 		public T GetComponent<T>()
 		{
-			return Owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return Owner.GetComponent(type);
+			return m_GameObject.GetComponent<T>();
 		}
 
 		public Component GetComponent(string type)
 		{
-			return Owner.GetComponent(type);
-		}
-
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = Owner.GetComponent<T>();
-			return component != null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return Owner.GetComponents<T>();
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			Owner.GetComponents(results);
+			return m_GameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>()
 		{
-			return Owner.GetComponentInChildren<T>(false);
+			return m_GameObject.GetComponentInChildren<T>(false);
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
-			return Owner.GetComponentInChildren<T>(includeInactive);
+			return m_GameObject.GetComponentInChildren<T>(includeInactive);
 		}
 
 		public T[] GetComponentsInChildren<T>()
 		{
-			return Owner.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return Owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			Owner.GetComponentsInChildren(includeInactive, results);
-		}
-
-		public void GetComponentsInChildren<T>(List<T> results)
-		{
-			Owner.GetComponentsInChildren(false, results);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return Owner.GetComponentInParent<T>();
-		}
-
-		public T GetComponentInParent<T>(bool includeInactive)
-		{
-			return Owner.GetComponentInParent<T>(includeInactive);
+			return m_GameObject.GetComponentsInChildren<T>(false);
 		}
 
 		public void GetComponentsInParent<T>(bool includeInactive, List<T> results)
 		{
-			Owner.GetComponentsInParent(includeInactive, results);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			return Owner.GetComponentsInParent<T>(includeInactive);
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return m_GameObject != null && m_GameObject.CompareTag(tag);
+			m_GameObject.GetComponentsInParent(includeInactive, results);
 		}
 	}
 }

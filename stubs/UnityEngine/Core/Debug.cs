@@ -6,81 +6,40 @@ namespace UnityEngine
 	// Every message is written as one line to Console.Error and raised through MessageLogged (stand-in addition).
 	public static class Debug
 	{
-		// Stand-in only: (level, message) for every line logged; level is "Log", "Warning", "Error", "Exception" or "Assert".
+		// Stand-in only: (level, message) for every line logged; level is "Log", "Error", "Exception" or "Assert".
 		public static event Action<string, string> MessageLogged;
 
 		public static void Log(object message)
 		{
-			Write("Log", ToText(message));
-		}
-
-		public static void LogWarning(object message)
-		{
-			Write("Warning", ToText(message));
+			Write("Log", message);
 		}
 
 		public static void LogError(object message)
 		{
-			Write("Error", ToText(message));
+			Write("Error", message);
 		}
 
 		public static void LogException(Exception exception)
 		{
-			Write("Exception", exception == null ? "Null exception" : exception.ToString());
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write("Log", string.Format(format, args));
-		}
-
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			Write("Warning", string.Format(format, args));
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			Write("Error", string.Format(format, args));
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition)
-			{
-				Write("Assert", "Assertion failed");
-			}
+			Write("Exception", exception);
 		}
 
 		public static void Assert(bool condition, string message)
 		{
 			if (!condition)
 			{
-				Write("Assert", message ?? "Assertion failed");
+				Write("Assert", message);
 			}
 		}
 
-		public static void Assert(bool condition, object message)
+		private static void Write(string level, object message)
 		{
-			if (!condition)
-			{
-				Write("Assert", message == null ? "Assertion failed" : ToText(message));
-			}
-		}
-
-		private static string ToText(object message)
-		{
-			return message == null ? "Null" : message.ToString();
-		}
-
-		private static void Write(string level, string message)
-		{
+			string text = message == null ? "Null" : message.ToString();
 			// One console line per message: line breaks (stack traces) are folded into " | ".
-			Console.Error.WriteLine("[" + level + "] " + message.Replace("\r\n", " | ").Replace("\n", " | "));
-			Action<string, string> handler = MessageLogged;
-			if (handler != null)
+			Console.Error.WriteLine("[" + level + "] " + text.Replace("\r\n", " | ").Replace("\n", " | "));
+			if (MessageLogged != null)
 			{
-				handler(level, message);
+				MessageLogged(level, text);
 			}
 		}
 	}

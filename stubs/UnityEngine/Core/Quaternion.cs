@@ -3,8 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	[Serializable]
-	public struct Quaternion : IEquatable<Quaternion>
+	public struct Quaternion
 	{
 		public float x;
 		public float y;
@@ -24,7 +23,7 @@ namespace UnityEngine
 		// Angles in degrees; applied around z, then x, then y (Unity's order).
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return AxisRotation(0, y) * AxisRotation(1, x) * AxisRotation(2, z);
+			return AngleAxis(y, 0f, 1f, 0f) * AngleAxis(x, 1f, 0f, 0f) * AngleAxis(z, 0f, 0f, 1f);
 		}
 
 		public static Quaternion Euler(Vector3 euler)
@@ -32,93 +31,35 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
-		private static Quaternion AxisRotation(int axis, float degrees)
+		private static Quaternion AngleAxis(float degrees, float ax, float ay, float az)
 		{
 			double half = degrees * Math.PI / 360.0;
 			float s = (float)Math.Sin(half);
-			float c = (float)Math.Cos(half);
-			switch (axis)
-			{
-				case 0: return new Quaternion(0f, s, 0f, c); // y
-				case 1: return new Quaternion(s, 0f, 0f, c); // x
-				default: return new Quaternion(0f, 0f, s, c); // z
-			}
+			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
 		}
 
+		// Degrees in [0, 360), the inverse of Euler away from x = +-90.
 		public Vector3 eulerAngles
 		{
 			get
 			{
-				// Rotation matrix entries of the (normalised) quaternion.
-				double n = Math.Sqrt(x * x + y * y + z * z + w * w);
-				if (n < 1e-12)
-				{
-					return Vector3.zero;
-				}
-				double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
-				double r00 = 1 - 2 * (qy * qy + qz * qz);
-				double r02 = 2 * (qx * qz + qw * qy);
-				double r10 = 2 * (qx * qy + qw * qz);
-				double r11 = 1 - 2 * (qx * qx + qz * qz);
-				double r12 = 2 * (qy * qz - qw * qx);
-				double r20 = 2 * (qx * qz - qw * qy);
-				double r22 = 1 - 2 * (qx * qx + qy * qy);
-
-				double ax, ay, az;
-				double sinX = Math.Max(-1.0, Math.Min(1.0, -r12));
-				ax = Math.Asin(sinX);
-				if (Math.Abs(sinX) < 0.9999999)
-				{
-					ay = Math.Atan2(r02, r22);
-					az = Math.Atan2(r10, r11);
-				}
-				else
-				{
-					ay = Math.Atan2(-r20, r00);
-					az = 0;
-				}
-				return new Vector3(NormalizeDegrees(ax), NormalizeDegrees(ay), NormalizeDegrees(az));
-			}
-			set
-			{
-				this = Euler(value);
+				double ax = Math.Asin(Math.Clamp(-2.0 * (y * z - w * x), -1.0, 1.0));
+				double ay = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+				double az = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+				return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
 			}
 		}
 
-		private static float NormalizeDegrees(double radians)
+		private static float Degrees(double radians)
 		{
 			double d = radians * 180.0 / Math.PI;
-			d %= 360.0;
-			if (d < 0)
-			{
-				d += 360.0;
-			}
-			// Snap values that are a rounding error away from a whole angle.
-			double rounded = Math.Round(d);
-			if (Math.Abs(d - rounded) < 1e-4)
-			{
-				d = rounded;
-			}
-			if (d >= 360.0)
-			{
-				d -= 360.0;
-			}
-			return (float)d;
+			return (float)(d < 0.0 ? d + 360.0 : d);
 		}
 
+		// The inverse of a unit rotation.
 		public static Quaternion Inverse(Quaternion q)
 		{
-			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-			if (n < 1e-12f)
-			{
-				return identity;
-			}
-			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		public static float Dot(Quaternion a, Quaternion b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -128,44 +69,6 @@ namespace UnityEngine
 				a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
 				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-		}
-
-		public static Vector3 operator *(Quaternion q, Vector3 v)
-		{
-			Quaternion p = new Quaternion(v.x, v.y, v.z, 0f);
-			Quaternion r = q * p * new Quaternion(-q.x, -q.y, -q.z, q.w);
-			return new Vector3(r.x, r.y, r.z);
-		}
-
-		// Same rotation (q and -q included), as Unity compares.
-		public static bool operator ==(Quaternion a, Quaternion b)
-		{
-			return Math.Abs(Dot(a, b)) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion a, Quaternion b)
-		{
-			return !(a == b);
-		}
-
-		public bool Equals(Quaternion other)
-		{
-			return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Quaternion && Equals((Quaternion)other);
-		}
-
-		public override int GetHashCode()
-		{
-			return HashCode.Combine(x, y, z, w);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 		}
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.RectTransform (the Unity host is not available here); written from this project's callers.
-using System;
-
 namespace UnityEngine
 {
 	// rect = size parentSize * (anchorMax - anchorMin) + sizeDelta placed around the pivot; the parent size is the parent
@@ -32,8 +30,9 @@ namespace UnityEngine
 		// Size last reported, to send OnRectTransformDimensionsChange only on real changes.
 		private Vector2 m_LastSize;
 
-		internal RectTransform()
+		public RectTransform()
 		{
+			RememberSize();
 		}
 
 		public Rect rect
@@ -65,7 +64,7 @@ namespace UnityEngine
 			{
 				Rect parentRect = ParentRect;
 				Vector2 relative = m_AnchorMin + Vector2.Scale(m_AnchorMax - m_AnchorMin, m_Pivot);
-				return parentRect.min + Vector2.Scale(parentRect.size, relative);
+				return new Vector2(parentRect.x, parentRect.y) + Vector2.Scale(parentRect.size, relative);
 			}
 		}
 
@@ -111,42 +110,6 @@ namespace UnityEngine
 			set { m_AnchoredPosition = value; }
 		}
 
-		public Vector3 anchoredPosition3D
-		{
-			get { return new Vector3(m_AnchoredPosition.x, m_AnchoredPosition.y, m_LocalPosition.z); }
-			set
-			{
-				m_AnchoredPosition = new Vector2(value.x, value.y);
-				m_LocalPosition.z = value.z;
-			}
-		}
-
-		// Lower-left corner of the rect relative to the lower-left anchor.
-		public Vector2 offsetMin
-		{
-			get { return m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-			set
-			{
-				Vector2 offset = value - offsetMin;
-				m_SizeDelta -= offset;
-				m_AnchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-				CheckDimensions();
-			}
-		}
-
-		// Upper-right corner of the rect relative to the upper-right anchor.
-		public Vector2 offsetMax
-		{
-			get { return m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-			set
-			{
-				Vector2 offset = value - offsetMax;
-				m_SizeDelta += offset;
-				m_AnchoredPosition += Vector2.Scale(offset, m_Pivot);
-				CheckDimensions();
-			}
-		}
-
 		internal override Vector3 GetLocalPosition()
 		{
 			Vector2 reference = AnchorReferencePoint;
@@ -183,33 +146,14 @@ namespace UnityEngine
 			CheckDimensions();
 		}
 
-		// Corners in local space: bottom-left, top-left, top-right, bottom-right.
-		public void GetLocalCorners(Vector3[] fourCornersArray)
-		{
-			CheckCornerArray(fourCornersArray);
-			Rect r = rect;
-			fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
-			fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
-			fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
-			fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-		}
-
 		// Corners in world space: bottom-left, top-left, top-right, bottom-right.
 		public void GetWorldCorners(Vector3[] fourCornersArray)
 		{
-			GetLocalCorners(fourCornersArray);
-			for (int i = 0; i < 4; i++)
-			{
-				fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-			}
-		}
-
-		private static void CheckCornerArray(Vector3[] corners)
-		{
-			if (corners == null || corners.Length < 4)
-			{
-				throw new ArgumentException("Calling GetLocalCorners/GetWorldCorners with an array that is null or has less than 4 elements.");
-			}
+			Rect r = rect;
+			fourCornersArray[0] = TransformPoint(new Vector3(r.x, r.y, 0f));
+			fourCornersArray[1] = TransformPoint(new Vector3(r.x, r.y + r.height, 0f));
+			fourCornersArray[2] = TransformPoint(new Vector3(r.x + r.width, r.y + r.height, 0f));
+			fourCornersArray[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0f));
 		}
 
 		// Used by Object.Instantiate: the rect values, not the derived position.

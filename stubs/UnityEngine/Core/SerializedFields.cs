@@ -2,74 +2,19 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
 	// Serialized field of a script (a class outside the UnityEngine assembly): instance, not readonly, not [NonSerialized],
-	// public or [SerializeField], of a serializable type (primitive, enum, string, UnityEngine.Object, Unity value types and
-	// classes, [Serializable] plain classes/structs outside System, and one-dimensional arrays / List<T> of those).
+	// public or [SerializeField], of a serializable type (primitive, enum, string, UnityEngine.Object, the engine's value types
+	// and classes, [Serializable] plain classes/structs outside System, and arrays / List<T> of those).
 	// Engine classes (declared in this assembly) are treated as native: all their instance fields are their state, except
-	// [NonSerialized] ones and delegates (runtime listeners), which Object.Instantiate does not copy.
+	// [NonSerialized] and delegate ones (runtime listeners), which Object.Instantiate does not copy.
 	internal static class SerializedFields
 	{
-		internal const int MaxDepth = 10;
-
-		private const BindingFlags DeclaredInstance = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		private static readonly Assembly s_EngineAssembly = typeof(Object).Assembly;
-		private static readonly Dictionary<Type, bool> s_DeepValueTypes = new Dictionary<Type, bool>();
-
 		internal static bool IsEngineType(Type type)
 		{
-			return type.Assembly == s_EngineAssembly;
-		}
-
-		// Classes whose own fields are engine bookkeeping, never copied or initialised.
-		internal static bool IsCoreBase(Type type)
-		{
-			return type == typeof(Object) || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)
-				|| type == typeof(Transform) || type == typeof(RectTransform) || type == typeof(object) || type == typeof(ValueType);
-		}
-
-		internal static FieldInfo[] DeclaredFields(Type type)
-		{
-			return type.GetFields(DeclaredInstance);
-		}
-
-		internal static bool IsSerializedField(FieldInfo field)
-		{
-			return !field.IsStatic && !field.IsInitOnly && !field.IsLiteral && !field.IsDefined(typeof(NonSerializedAttribute), false)
-				&& (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
-				&& IsSerializableType(field.FieldType);
-		}
-
-		internal static bool IsEngineStateField(FieldInfo field)
-		{
-			return !field.IsStatic && !field.IsLiteral && !field.IsDefined(typeof(NonSerializedAttribute), false) && !IsDelegateOrDelegateCollection(field.FieldType);
-		}
-
-		private static bool IsDelegateOrDelegateCollection(Type type)
-		{
-			if (typeof(Delegate).IsAssignableFrom(type))
-			{
-				return true;
-			}
-			if (type.IsArray)
-			{
-				return IsDelegateOrDelegateCollection(type.GetElementType());
-			}
-			if (type.IsGenericType)
-			{
-				foreach (Type argument in type.GetGenericArguments())
-				{
-					if (typeof(Delegate).IsAssignableFrom(argument))
-					{
-						return true;
-					}
-				}
-			}
-			return false;
+			return type.Assembly == typeof(Object).Assembly;
 		}
 
 		internal static bool IsList(Type type)
@@ -77,182 +22,88 @@ namespace UnityEngine
 			return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
 		}
 
-		internal static bool IsSerializableType(Type type)
+		// The state fields of the type and its bases, up to the engine's own bookkeeping in Component, Behaviour and MonoBehaviour.
+		internal static IEnumerable<FieldInfo> StateFields(Type type)
 		{
-			if (type.IsPrimitive)
+			const BindingFlags flags = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			for (Type t = type; t != typeof(object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				return type != typeof(IntPtr) && type != typeof(UIntPtr);
+				foreach (FieldInfo field in t.GetFields(flags))
+				{
+					if (IsEngineType(t) ? IsEngineState(field) : IsSerialized(field))
+					{
+						yield return field;
+					}
+				}
 			}
-			if (type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type))
-			{
-				return true;
-			}
+		}
+
+		private static bool IsEngineState(FieldInfo field)
+		{
+			return !field.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(field.FieldType);
+		}
+
+		private static bool IsSerialized(FieldInfo field)
+		{
+			return !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false)
+				&& (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && IsSerializable(field.FieldType);
+		}
+
+		private static bool IsSerializable(Type type)
+		{
 			if (type.IsArray)
 			{
-				return type.GetArrayRank() == 1 && IsSerializableElement(type.GetElementType());
+				type = type.GetElementType();
 			}
-			if (IsList(type))
+			else if (IsList(type))
 			{
-				return IsSerializableElement(type.GetGenericArguments()[0]);
+				type = type.GetGenericArguments()[0];
 			}
-			return IsSerializableCustomType(type);
+			return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || IsPlainSerializable(type);
 		}
 
-		private static bool IsSerializableElement(Type element)
+		// A class or struct serialized field by field: the engine's own (Color, AnimationCurve, ...) and [Serializable] ones
+		// outside System.
+		internal static bool IsPlainSerializable(Type type)
 		{
-			return !element.IsArray && !IsList(element) && IsSerializableType(element);
-		}
-
-		// A plain class or struct that is serialized field by field.
-		internal static bool IsSerializableCustomType(Type type)
-		{
-			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.IsInterface || type.IsPointer || type.IsArray
-				|| type.ContainsGenericParameters || typeof(Delegate).IsAssignableFrom(type) || typeof(Object).IsAssignableFrom(type))
+			if (type.IsAbstract || typeof(Delegate).IsAssignableFrom(type) || typeof(Object).IsAssignableFrom(type))
 			{
 				return false;
 			}
-			if (!type.IsValueType && type.IsAbstract)
-			{
-				return false;
-			}
-			if (IsEngineType(type))
-			{
-				return true;
-			}
-			if (type.Assembly == typeof(object).Assembly || (type.Namespace != null && (type.Namespace == "System" || type.Namespace.StartsWith("System.", StringComparison.Ordinal))))
-			{
-				return false;
-			}
-			return type.IsDefined(typeof(SerializableAttribute), false);
+			return IsEngineType(type) || (type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System"));
 		}
 
-		// True for structs holding references somewhere (copying them must go field by field).
-		internal static bool NeedsDeepCopy(Type valueType)
+		// What Unity's serializer leaves in a script's serialized fields: null strings become "", null arrays and lists become
+		// empty, null plain serializable classes get a new instance, whose own fields are filled the same way.
+		internal static void InitializeNew(object target)
 		{
-			bool deep;
-			if (s_DeepValueTypes.TryGetValue(valueType, out deep))
+			foreach (FieldInfo field in StateFields(target.GetType()))
 			{
-				return deep;
-			}
-			s_DeepValueTypes[valueType] = false;
-			foreach (FieldInfo field in valueType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				Type ft = field.FieldType;
-				if (ft.IsPrimitive || ft.IsEnum || ft.IsPointer)
+				if (IsEngineType(field.DeclaringType))
 				{
 					continue;
 				}
-				if (!ft.IsValueType || NeedsDeepCopy(ft))
+				Type type = field.FieldType;
+				object value = field.GetValue(target);
+				if (type == typeof(string))
 				{
-					deep = true;
-					break;
+					value = value ?? "";
 				}
-			}
-			s_DeepValueTypes[valueType] = deep;
-			return deep;
-		}
-
-		internal static object CreateInstance(Type type)
-		{
-			if (type.IsValueType)
-			{
-				return Activator.CreateInstance(type);
-			}
-			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			if (ctor == null)
-			{
-				return RuntimeHelpers.GetUninitializedObject(type);
-			}
-			try
-			{
-				return ctor.Invoke(null);
-			}
-			catch (TargetInvocationException e)
-			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw();
-				throw;
-			}
-		}
-
-		// What Unity's serializer leaves in a new script's serialized fields: null strings become "", null arrays and lists
-		// become empty, null serializable plain classes get a new instance; nested serializable instances are filled the same way.
-		internal static void InitializeNew(Component component)
-		{
-			if (component is Transform)
-			{
-				return;
-			}
-			InitializeFields(component, component.GetType(), 0);
-		}
-
-		internal static void InitializeFields(object target, Type type, int depth)
-		{
-			for (Type t = type; t != null && !IsCoreBase(t); t = t.BaseType)
-			{
-				if (IsEngineType(t))
+				else if (type.IsArray)
 				{
-					continue;
+					value = value ?? Array.CreateInstance(type.GetElementType(), 0);
 				}
-				foreach (FieldInfo field in DeclaredFields(t))
+				else if (IsList(type))
 				{
-					if (!IsSerializedField(field))
-					{
-						continue;
-					}
-					object value = field.GetValue(target);
-					object filled = InitializeValue(value, field.FieldType, depth);
-					if (!ReferenceEquals(value, filled))
-					{
-						field.SetValue(target, filled);
-					}
+					value = value ?? Activator.CreateInstance(type);
 				}
-			}
-		}
-
-		private static object InitializeValue(object value, Type fieldType, int depth)
-		{
-			if (fieldType == typeof(string))
-			{
-				return value ?? "";
-			}
-			if (fieldType.IsArray)
-			{
-				return value ?? Array.CreateInstance(fieldType.GetElementType(), 0);
-			}
-			if (IsList(fieldType))
-			{
-				return value ?? Activator.CreateInstance(fieldType);
-			}
-			if (!IsSerializableCustomType(fieldType))
-			{
-				return value;
-			}
-			if (fieldType.IsValueType)
-			{
-				if (IsEngineType(fieldType) || depth >= MaxDepth || !NeedsDeepCopy(fieldType))
+				else if (!type.IsValueType && IsPlainSerializable(type))
 				{
-					return value;
+					value = value ?? Activator.CreateInstance(type, true);
+					InitializeNew(value);
 				}
-				InitializeFields(value, fieldType, depth + 1);
-				return value;
+				field.SetValue(target, value);
 			}
-			if (value == null)
-			{
-				if (depth >= MaxDepth)
-				{
-					return null;
-				}
-				if (IsEngineType(fieldType) && fieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
-				{
-					return null;
-				}
-				value = CreateInstance(fieldType);
-			}
-			if (!IsEngineType(value.GetType()) && depth < MaxDepth)
-			{
-				InitializeFields(value, value.GetType(), depth + 1);
-			}
-			return value;
 		}
 	}
 }

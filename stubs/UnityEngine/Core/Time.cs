@@ -4,38 +4,24 @@ namespace UnityEngine
 	// Advanced by Host.RunFrame; reset by Host.Reset.
 	public static class Time
 	{
-		private static float s_TimeScale = 1f;
-
-		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static int frameCount { get; internal set; }
-
-		public static float timeScale
-		{
-			get { return s_TimeScale; }
-			set { s_TimeScale = value < 0f ? 0f : value; }
-		}
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance(float unscaledDelta)
 		{
-			frameCount++;
 			unscaledDeltaTime = unscaledDelta;
-			unscaledTime += unscaledDelta;
-			deltaTime = unscaledDelta * s_TimeScale;
+			deltaTime = unscaledDelta * timeScale;
 			time += deltaTime;
 		}
 
-		internal static void ResetClock()
+		internal static void Reset()
 		{
 			time = 0f;
 			deltaTime = 0f;
-			unscaledTime = 0f;
 			unscaledDeltaTime = 0f;
-			frameCount = 0;
-			s_TimeScale = 1f;
+			timeScale = 1f;
 		}
 	}
 }

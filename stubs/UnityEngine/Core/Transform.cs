@@ -14,27 +14,9 @@ namespace UnityEngine
 		internal Quaternion m_LocalRotation = Quaternion.identity;
 		internal Vector3 m_LocalScale = Vector3.one;
 
-		internal Transform()
-		{
-		}
-
 		public Transform parent
 		{
 			get { return m_Parent; }
-			set { SetParent(value, true); }
-		}
-
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.m_Parent != null)
-				{
-					t = t.m_Parent;
-				}
-				return t;
-			}
 		}
 
 		public void SetParent(Transform parent)
@@ -47,24 +29,10 @@ namespace UnityEngine
 		// OnRectTransformDimensionsChange where a rect size changes.
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
-			if (IsDestroyed || m_GameObject == null)
-			{
-				return;
-			}
-			if ((object)parent != null && parent.IsDestroyed)
-			{
-				parent = null;
-			}
 			if (ReferenceEquals(parent, m_Parent))
 			{
 				return;
 			}
-			if (parent != null && parent.IsChildOf(this))
-			{
-				Debug.LogError("Cannot make " + name + " a child of itself or of one of its children.");
-				return;
-			}
-
 			bool wasActive = m_GameObject.activeInHierarchy;
 			Vector3 worldPosition = position;
 			Quaternion worldRotation = rotation;
@@ -75,64 +43,30 @@ namespace UnityEngine
 
 			if (worldPositionStays)
 			{
-				m_LocalRotation = parent != null ? Quaternion.Inverse(parent.rotation) * worldRotation : worldRotation;
+				rotation = worldRotation;
 				m_LocalScale = parent != null ? Divide(worldScale, parent.lossyScale) : worldScale;
-				position = worldPosition;
+				SetLocalPosition(parent != null ? parent.InverseTransformPoint(worldPosition) : worldPosition);
 			}
 
 			Engine.OnParentChanged(this, wasActive);
 		}
 
+		// The parent's children, or the scene roots.
+		private List<Transform> Siblings
+		{
+			get { return m_Parent != null ? m_Parent.m_Children : Engine.Roots; }
+		}
+
 		internal void DetachFromParent()
 		{
-			if (m_Parent != null)
-			{
-				m_Parent.m_Children.Remove(this);
-			}
-			else
-			{
-				Engine.Roots.Remove(this);
-			}
+			Siblings.Remove(this);
 			m_Parent = null;
 		}
 
 		internal void AttachToParent(Transform parent)
 		{
 			m_Parent = parent;
-			if (parent != null)
-			{
-				parent.m_Children.Add(this);
-			}
-			else
-			{
-				Engine.Roots.Add(this);
-			}
-		}
-
-		// Used when a RectTransform replaces this Transform: takes its place in the parent, its children and its local values.
-		internal void TakeOverFrom(Transform old)
-		{
-			m_Parent = old.m_Parent;
-			List<Transform> siblings = m_Parent != null ? m_Parent.m_Children : Engine.Roots;
-			int index = siblings.IndexOf(old);
-			if (index >= 0)
-			{
-				siblings[index] = this;
-			}
-			else
-			{
-				siblings.Add(this);
-			}
-			foreach (Transform child in old.m_Children)
-			{
-				child.m_Parent = this;
-				m_Children.Add(child);
-			}
-			old.m_Children.Clear();
-			old.m_Parent = null;
-			m_LocalRotation = old.m_LocalRotation;
-			m_LocalScale = old.m_LocalScale;
-			SetLocalPosition(old.GetLocalPosition());
+			Siblings.Add(this);
 		}
 
 		public int childCount
@@ -142,100 +76,19 @@ namespace UnityEngine
 
 		public Transform GetChild(int index)
 		{
-			if (index < 0 || index >= m_Children.Count)
-			{
-				throw new UnityException("Transform child out of bounds");
-			}
 			return m_Children[index];
-		}
-
-		// A child by name, or a path of names separated by '/'.
-		public Transform Find(string n)
-		{
-			if (n == null)
-			{
-				return null;
-			}
-			Transform current = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in current.m_Children)
-				{
-					if (child.name == part)
-					{
-						next = child;
-						break;
-					}
-				}
-				if (next == null)
-				{
-					return null;
-				}
-				current = next;
-			}
-			return current;
-		}
-
-		// True when this is `parent` or one of its descendants.
-		public bool IsChildOf(Transform parent)
-		{
-			if ((object)parent == null)
-			{
-				return false;
-			}
-			for (Transform t = this; t != null; t = t.m_Parent)
-			{
-				if (ReferenceEquals(t, parent))
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
-		private List<Transform> Siblings
-		{
-			get { return m_Parent != null ? m_Parent.m_Children : Engine.Roots; }
-		}
-
-		public int GetSiblingIndex()
-		{
-			return Siblings.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			List<Transform> siblings = Siblings;
-			if (!siblings.Remove(this))
-			{
-				return;
-			}
-			if (index < 0)
-			{
-				index = 0;
-			}
-			if (index > siblings.Count)
-			{
-				index = siblings.Count;
-			}
-			siblings.Insert(index, this);
 		}
 
 		public void SetAsLastSibling()
 		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
+			Siblings.Remove(this);
+			Siblings.Add(this);
 		}
 
 		// Enumerates the children (a snapshot, so the loop body may reparent or destroy them).
 		public IEnumerator GetEnumerator()
 		{
-			return new List<Transform>(m_Children).GetEnumerator();
+			return m_Children.ToArray().GetEnumerator();
 		}
 
 		internal virtual Vector3 GetLocalPosition()
@@ -248,23 +101,9 @@ namespace UnityEngine
 			m_LocalPosition = value;
 		}
 
-		public Vector3 localPosition
-		{
-			get { return GetLocalPosition(); }
-			set { SetLocalPosition(value); }
-		}
-
 		public Vector3 position
 		{
-			get
-			{
-				Vector3 local = GetLocalPosition();
-				return m_Parent != null ? m_Parent.TransformPoint(local) : local;
-			}
-			set
-			{
-				SetLocalPosition(m_Parent != null ? m_Parent.InverseTransformPoint(value) : value);
-			}
+			get { return m_Parent != null ? m_Parent.TransformPoint(GetLocalPosition()) : GetLocalPosition(); }
 		}
 
 		public Vector3 localScale
@@ -273,15 +112,9 @@ namespace UnityEngine
 			set { m_LocalScale = value; }
 		}
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return m_Parent != null ? Vector3.Scale(m_Parent.lossyScale, m_LocalScale) : m_LocalScale; }
-		}
-
-		public Quaternion localRotation
-		{
-			get { return m_LocalRotation; }
-			set { m_LocalRotation = value; }
 		}
 
 		public Quaternion rotation
@@ -292,18 +125,16 @@ namespace UnityEngine
 
 		public Vector3 localEulerAngles
 		{
-			get { return m_LocalRotation.eulerAngles; }
 			set { m_LocalRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		// Point from this transform's local space to world space (translation and scale only).
-		public Vector3 TransformPoint(Vector3 position)
+		internal Vector3 TransformPoint(Vector3 position)
 		{
 			return this.position + Vector3.Scale(lossyScale, position);
 		}
@@ -314,7 +145,7 @@ namespace UnityEngine
 			return Divide(position - this.position, lossyScale);
 		}
 
-		internal static Vector3 Divide(Vector3 a, Vector3 b)
+		private static Vector3 Divide(Vector3 a, Vector3 b)
 		{
 			return new Vector3(b.x != 0f ? a.x / b.x : 0f, b.y != 0f ? a.y / b.y : 0f, b.z != 0f ? a.z / b.z : 0f);
 		}

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Texture2D (the Unity host is not available here); written from this project's callers.
 namespace UnityEngine
 {
-	/// <summary>A 2D texture of a given size (no pixels are kept).</summary>
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace TMPro
 {
-	/// <summary>A font for TextMesh Pro text. The stand-in has no glyphs: it is a named asset that text refers to.</summary>
+	// A font that text refers to; the stand-in has no glyphs.
 	public class TMP_FontAsset : ScriptableObject
 	{
 	}

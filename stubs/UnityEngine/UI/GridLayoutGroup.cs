@@ -1,29 +1,9 @@
 // Stand-in for Unity's UnityEngine.UI.GridLayoutGroup (the Unity host is not available here); written from this project's callers.
 namespace UnityEngine.UI
 {
-	/// <summary>
-	/// Lays its children out in a grid of <see cref="cellSize"/> cells with <see cref="spacing"/> between them,
-	/// filling rows (startAxis Horizontal) or columns (Vertical) from <see cref="startCorner"/>. The number of
-	/// columns (or rows) is fixed by <see cref="constraint"/>/<see cref="constraintCount"/>, or, when Flexible, as many
-	/// as fit in the group's rect. The block of cells is placed by the child alignment.
-	/// </summary>
-	[AddComponentMenu("Layout/Grid Layout Group", 152)]
+	// Holds the grid settings that callers read; no caller needs the grid to place its children, so it places none.
 	public class GridLayoutGroup : LayoutGroup
 	{
-		public enum Corner
-		{
-			UpperLeft = 0,
-			UpperRight = 1,
-			LowerLeft = 2,
-			LowerRight = 3,
-		}
-
-		public enum Axis
-		{
-			Horizontal = 0,
-			Vertical = 1,
-		}
-
 		public enum Constraint
 		{
 			Flexible = 0,
@@ -32,222 +12,27 @@ namespace UnityEngine.UI
 		}
 
 		[SerializeField]
-		protected Corner m_StartCorner = Corner.UpperLeft;
-		[SerializeField]
-		protected Axis m_StartAxis = Axis.Horizontal;
-		[SerializeField]
-		protected Vector2 m_CellSize = new Vector2(100f, 100f);
-		[SerializeField]
 		protected Vector2 m_Spacing = Vector2.zero;
-		[SerializeField]
-		protected Constraint m_Constraint = Constraint.Flexible;
-		[SerializeField]
-		protected int m_ConstraintCount = 2;
 
-		protected GridLayoutGroup()
-		{
-		}
-
-		public Corner startCorner
-		{
-			get { return m_StartCorner; }
-			set { SetProperty(ref m_StartCorner, value); }
-		}
-
-		public Axis startAxis
-		{
-			get { return m_StartAxis; }
-			set { SetProperty(ref m_StartAxis, value); }
-		}
-
-		public Vector2 cellSize
-		{
-			get { return m_CellSize; }
-			set { SetProperty(ref m_CellSize, value); }
-		}
+		public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+		public Constraint constraint { get; set; }
+		public int constraintCount { get; set; } = 2;
 
 		public Vector2 spacing
 		{
 			get { return m_Spacing; }
-			set { SetProperty(ref m_Spacing, value); }
-		}
-
-		public Constraint constraint
-		{
-			get { return m_Constraint; }
-			set { SetProperty(ref m_Constraint, value); }
-		}
-
-		/// <summary>The fixed number of columns or rows (at least 1).</summary>
-		public int constraintCount
-		{
-			get { return m_ConstraintCount; }
-			set { SetProperty(ref m_ConstraintCount, value < 1 ? 1 : value); }
-		}
-
-		public override void CalculateLayoutInputHorizontal()
-		{
-			base.CalculateLayoutInputHorizontal();
-
-			int minColumns;
-			int preferredColumns;
-			int count = rectChildren.Count;
-			if (m_Constraint == Constraint.FixedColumnCount)
-			{
-				minColumns = preferredColumns = m_ConstraintCount;
-			}
-			else if (m_Constraint == Constraint.FixedRowCount)
-			{
-				minColumns = preferredColumns = Mathf.CeilToInt(count / (float)m_ConstraintCount - 0.001f);
-			}
-			else
-			{
-				minColumns = 1;
-				preferredColumns = Mathf.CeilToInt((float)System.Math.Sqrt(count));
-			}
-
-			SetLayoutInputForAxis(
-				padding.horizontal + (m_CellSize.x + m_Spacing.x) * minColumns - m_Spacing.x,
-				padding.horizontal + (m_CellSize.x + m_Spacing.x) * preferredColumns - m_Spacing.x,
-				-1f, 0);
 		}
 
 		public override void CalculateLayoutInputVertical()
 		{
-			int minRows;
-			int count = rectChildren.Count;
-			if (m_Constraint == Constraint.FixedColumnCount)
-			{
-				minRows = Mathf.CeilToInt(count / (float)m_ConstraintCount - 0.001f);
-			}
-			else if (m_Constraint == Constraint.FixedRowCount)
-			{
-				minRows = m_ConstraintCount;
-			}
-			else
-			{
-				float width = rectTransform.rect.size.x;
-				int cellCountX = Mathf.Max(1, Mathf.FloorToInt((width - padding.horizontal + m_Spacing.x + 0.001f) / (m_CellSize.x + m_Spacing.x)));
-				minRows = Mathf.CeilToInt(count / (float)cellCountX);
-			}
-
-			float minSpace = padding.vertical + (m_CellSize.y + m_Spacing.y) * minRows - m_Spacing.y;
-			SetLayoutInputForAxis(minSpace, minSpace, -1f, 1);
 		}
 
 		public override void SetLayoutHorizontal()
 		{
-			SetCellsAlongAxis(0);
 		}
 
 		public override void SetLayoutVertical()
 		{
-			SetCellsAlongAxis(1);
-		}
-
-		// The horizontal pass gives every cell its size; the vertical pass, when all widths are known, places them.
-		private void SetCellsAlongAxis(int axis)
-		{
-			int count = rectChildren.Count;
-			if (axis == 0)
-			{
-				for (int i = 0; i < count; i++)
-				{
-					RectTransform rect = rectChildren[i];
-					m_Tracker.Add(this, rect,
-						DrivenTransformProperties.Anchors |
-						DrivenTransformProperties.AnchoredPosition |
-						DrivenTransformProperties.SizeDelta);
-					rect.anchorMin = Vector2.up;
-					rect.anchorMax = Vector2.up;
-					rect.sizeDelta = m_CellSize;
-				}
-				return;
-			}
-
-			if (count == 0)
-			{
-				return;
-			}
-
-			float width = rectTransform.rect.size.x;
-			float height = rectTransform.rect.size.y;
-
-			int cellCountX;
-			int cellCountY;
-			if (m_Constraint == Constraint.FixedColumnCount)
-			{
-				cellCountX = m_ConstraintCount;
-				cellCountY = Mathf.CeilToInt(count / (float)cellCountX - 0.001f);
-			}
-			else if (m_Constraint == Constraint.FixedRowCount)
-			{
-				cellCountY = m_ConstraintCount;
-				cellCountX = Mathf.CeilToInt(count / (float)cellCountY - 0.001f);
-			}
-			else
-			{
-				cellCountX = m_CellSize.x + m_Spacing.x <= 0f
-					? int.MaxValue
-					: Mathf.Max(1, Mathf.FloorToInt((width - padding.horizontal + m_Spacing.x + 0.001f) / (m_CellSize.x + m_Spacing.x)));
-				cellCountY = m_CellSize.y + m_Spacing.y <= 0f
-					? int.MaxValue
-					: Mathf.Max(1, Mathf.FloorToInt((height - padding.vertical + m_Spacing.y + 0.001f) / (m_CellSize.y + m_Spacing.y)));
-			}
-
-			int cornerX = (int)m_StartCorner % 2;
-			int cornerY = (int)m_StartCorner / 2;
-
-			int cellsPerMainAxis;
-			int actualCellCountX;
-			int actualCellCountY;
-			if (m_StartAxis == Axis.Horizontal)
-			{
-				cellsPerMainAxis = cellCountX;
-				actualCellCountX = Mathf.Clamp(cellCountX, 1, count);
-				actualCellCountY = Mathf.Clamp(cellCountY, 1, Mathf.CeilToInt(count / (float)cellsPerMainAxis));
-			}
-			else
-			{
-				cellsPerMainAxis = cellCountY;
-				actualCellCountY = Mathf.Clamp(cellCountY, 1, count);
-				actualCellCountX = Mathf.Clamp(cellCountX, 1, Mathf.CeilToInt(count / (float)cellsPerMainAxis));
-			}
-
-			Vector2 requiredSpace = new Vector2(
-				actualCellCountX * m_CellSize.x + (actualCellCountX - 1) * m_Spacing.x,
-				actualCellCountY * m_CellSize.y + (actualCellCountY - 1) * m_Spacing.y);
-			Vector2 startOffset = new Vector2(
-				GetStartOffset(0, requiredSpace.x),
-				GetStartOffset(1, requiredSpace.y));
-
-			for (int i = 0; i < count; i++)
-			{
-				int positionX;
-				int positionY;
-				if (m_StartAxis == Axis.Horizontal)
-				{
-					positionX = i % cellsPerMainAxis;
-					positionY = i / cellsPerMainAxis;
-				}
-				else
-				{
-					positionX = i / cellsPerMainAxis;
-					positionY = i % cellsPerMainAxis;
-				}
-
-				if (cornerX == 1)
-				{
-					positionX = actualCellCountX - 1 - positionX;
-				}
-				if (cornerY == 1)
-				{
-					positionY = actualCellCountY - 1 - positionY;
-				}
-
-				SetChildAlongAxis(rectChildren[i], 0, startOffset.x + (m_CellSize.x + m_Spacing.x) * positionX, m_CellSize.x);
-				SetChildAlongAxis(rectChildren[i], 1, startOffset.y + (m_CellSize.y + m_Spacing.y) * positionY, m_CellSize.y);
-			}
 		}
 	}
 }

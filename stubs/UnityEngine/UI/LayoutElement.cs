@@ -1,52 +1,17 @@
 // Stand-in for Unity's UnityEngine.UI.LayoutElement (the Unity host is not available here); written from this project's callers.
 namespace UnityEngine.UI
 {
-	/// <summary>
-	/// Overrides the layout sizes of its GameObject (-1 = not set), or takes it out of its parent layout group
-	/// altogether with <see cref="ignoreLayout"/>.
-	/// </summary>
+	// Overrides its GameObject's layout sizes (-1 = not set); ignoreLayout takes it out of its parent layout group.
 	[RequireComponent(typeof(RectTransform))]
-	public class LayoutElement : MonoBehaviour, ILayoutElement
+	public class LayoutElement : MonoBehaviour
 	{
-		[SerializeField]
-		private bool m_IgnoreLayout;
-		[SerializeField]
-		private float m_MinWidth = -1f;
-		[SerializeField]
-		private float m_MinHeight = -1f;
-		[SerializeField]
-		private float m_PreferredWidth = -1f;
-		[SerializeField]
-		private float m_PreferredHeight = -1f;
-		[SerializeField]
-		private float m_FlexibleWidth = -1f;
-		[SerializeField]
-		private float m_FlexibleHeight = -1f;
-		[SerializeField]
-		private int m_LayoutPriority = 1;
-
-		/// <summary>When true, the parent layout group leaves this GameObject out of its children.</summary>
-		public virtual bool ignoreLayout
-		{
-			get { return m_IgnoreLayout; }
-			set { m_IgnoreLayout = value; }
-		}
-
-		public virtual float minWidth { get { return m_MinWidth; } set { m_MinWidth = value; } }
-		public virtual float minHeight { get { return m_MinHeight; } set { m_MinHeight = value; } }
-		public virtual float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
-		public virtual float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
-		public virtual float flexibleWidth { get { return m_FlexibleWidth; } set { m_FlexibleWidth = value; } }
-		public virtual float flexibleHeight { get { return m_FlexibleHeight; } set { m_FlexibleHeight = value; } }
-		public virtual int layoutPriority { get { return m_LayoutPriority; } set { m_LayoutPriority = value; } }
-
-		// A LayoutElement only reports the values it was given: there is nothing to calculate.
-		public virtual void CalculateLayoutInputHorizontal()
-		{
-		}
-
-		public virtual void CalculateLayoutInputVertical()
-		{
-		}
+		public bool ignoreLayout { get; set; }
+		public float minWidth { get; set; } = -1f;
+		public float minHeight { get; set; } = -1f;
+		public float preferredWidth { get; set; } = -1f;
+		public float preferredHeight { get; set; } = -1f;
+		public float flexibleWidth { get; set; } = -1f;
+		public float flexibleHeight { get; set; } = -1f;
+		public int layoutPriority { get; set; } = 1;
 	}
 }

@@ -4,11 +4,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-	/// <summary>
-	/// A value between <see cref="minValue"/> and <see cref="maxValue"/>. Setting <see cref="value"/> (or a bound that
-	/// moves the value into range) raises <see cref="onValueChanged"/> with the new value when the value changes.
-	/// The user dragging the handle is the host's part: it sets <see cref="value"/>.
-	/// </summary>
+	// The user dragging the handle is the host's part: it sets value.
 	public class Slider : MonoBehaviour
 	{
 		[Serializable]
@@ -16,106 +12,25 @@ namespace UnityEngine.UI
 		{
 		}
 
-		[SerializeField]
-		private float m_MinValue = 0f;
-		[SerializeField]
-		private float m_MaxValue = 1f;
-		[SerializeField]
-		private bool m_WholeNumbers;
-		[SerializeField]
 		private float m_Value;
-		[SerializeField]
-		private SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set
-			{
-				if (m_MinValue != value)
-				{
-					m_MinValue = value;
-					Set(m_Value, true);
-				}
-			}
-		}
+		public float minValue { get; set; } = 0f;
+		public float maxValue { get; set; } = 1f;
+		public SliderEvent onValueChanged { get; } = new SliderEvent();
 
-		public float maxValue
-		{
-			get { return m_MaxValue; }
-			set
-			{
-				if (m_MaxValue != value)
-				{
-					m_MaxValue = value;
-					Set(m_Value, true);
-				}
-			}
-		}
-
-		/// <summary>When set, the value is rounded to a whole number.</summary>
-		public bool wholeNumbers
-		{
-			get { return m_WholeNumbers; }
-			set
-			{
-				if (m_WholeNumbers != value)
-				{
-					m_WholeNumbers = value;
-					Set(m_Value, true);
-				}
-			}
-		}
-
-		/// <summary>The value, clamped to [minValue, maxValue] (and rounded when wholeNumbers).</summary>
-		public virtual float value
+		// Clamped to [minValue, maxValue]; a change raises onValueChanged.
+		public float value
 		{
 			get { return m_Value; }
-			set { Set(value, true); }
-		}
-
-		public SliderEvent onValueChanged
-		{
-			get { return m_OnValueChanged ?? (m_OnValueChanged = new SliderEvent()); }
-			set { m_OnValueChanged = value; }
-		}
-
-		/// <summary>Sets the value (clamped) without raising onValueChanged.</summary>
-		public virtual void SetValueWithoutNotify(float input)
-		{
-			Set(input, false);
-		}
-
-		protected virtual void Set(float input, bool sendCallback)
-		{
-			float newValue = ClampValue(input);
-			if (m_Value == newValue)
+			set
 			{
-				return;
+				float clamped = Mathf.Clamp(value, minValue, maxValue);
+				if (m_Value != clamped)
+				{
+					m_Value = clamped;
+					onValueChanged.Invoke(clamped);
+				}
 			}
-			m_Value = newValue;
-			if (sendCallback)
-			{
-				onValueChanged.Invoke(newValue);
-			}
-		}
-
-		private float ClampValue(float input)
-		{
-			float result = input;
-			if (result < m_MinValue)
-			{
-				result = m_MinValue;
-			}
-			else if (result > m_MaxValue)
-			{
-				result = m_MaxValue;
-			}
-			if (m_WholeNumbers)
-			{
-				result = (float)Math.Round(result, MidpointRounding.ToEven);
-			}
-			return result;
 		}
 	}
 }

@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	// Honoured by GameObject.AddComponent: a second component of the same class is refused.
-	[AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
 	public sealed class DisallowMultipleComponent : Attribute
 	{
 	}

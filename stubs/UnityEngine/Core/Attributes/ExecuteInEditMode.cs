@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	// There is no edit mode in the stand-in; kept as a marker.
-	[AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
 	public sealed class ExecuteInEditMode : Attribute
 	{
 	}

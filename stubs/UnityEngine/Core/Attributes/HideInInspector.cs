@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
 	public sealed class HideInInspector : Attribute
 	{
 	}

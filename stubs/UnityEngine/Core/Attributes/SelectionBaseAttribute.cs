@@ -3,7 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Class, Inherited = true, AllowMultiple = false)]
 	public sealed class SelectionBaseAttribute : Attribute
 	{
 	}

@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	// Marks a non-public field as serialized (read by AddComponent's field initialisation and by Object.Instantiate).
-	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
 	public sealed class SerializeField : Attribute
 	{
 	}
