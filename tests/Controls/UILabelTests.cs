@@ -14,10 +14,7 @@ namespace Carbon.UI.Unity.Tests
 		{
 			UILabel label = Create<UILabel>("Label", null, false);
 			mText = Create<TextMeshProUGUI>("Text", label);
-			foreach (var (field, value) in fields)
-			{
-				Host.SetField(label, field, value);
-			}
+			SetFields(label, fields);
 			label.gameObject.SetActive(true);
 			Host.RunFrame();
 			return label;

@@ -17,10 +17,7 @@ namespace Carbon.UI.Unity.Tests
 			mField = Create<TMP_InputField>("Field", style);
 			Host.SetField(input, "m_StyleInstance", style);
 			Host.SetField(input, "m_TextInput", mField);
-			foreach (var (field, value) in fields)
-			{
-				Host.SetField(input, field, value);
-			}
+			SetFields(input, fields);
 			input.gameObject.SetActive(true);
 			Host.RunFrame();
 			return input;

@@ -64,6 +64,15 @@ namespace Carbon.UI.Unity.Tests
 			return gameObject.AddComponent<T>();
 		}
 
+		// Sets serialized fields as a prefab holds them, by name, before the component wakes.
+		protected static void SetFields(Component component, params (string field, object value)[] fields)
+		{
+			foreach (var (field, value) in fields)
+			{
+				Host.SetField(component, field, value);
+			}
+		}
+
 		// Fills a component's serialized binding data as a prefab holds it: one binding group (data path groupPath) of bindings.
 		protected static UIComponentDataBinding Bind(UIComponent component, UIDataBindingData.ContextType context, string dataPath, string groupPath, params UIComponentBindingDef[] bindings)
 		{

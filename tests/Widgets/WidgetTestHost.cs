@@ -34,10 +34,7 @@ namespace Carbon.UI.Unity.Tests
 		protected static T Make<T>(string name, Component parent, params (string field, object value)[] fields) where T : Component
 		{
 			T component = Create<T>(name, parent, false);
-			foreach (var (field, value) in fields)
-			{
-				Host.SetField(component, field, value);
-			}
+			SetFields(component, fields);
 			return component;
 		}
 
