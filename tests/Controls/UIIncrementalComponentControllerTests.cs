@@ -38,13 +38,14 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Theory]
-		[InlineData(40f, 0.25f)]
-		[InlineData(0f, 1f)]
-		public void InitialisationShowsTheStartingValue(float max, float fill)
+		[InlineData(10f, 40f, "{0} pts", "10 pts", 0.25f)]
+		[InlineData(10f, 0f, "{0} pts", "10 pts", 1f)]
+		[InlineData(2.4f, 0f, "{0:0}", "2", 1f)]
+		public void InitialisationShowsTheStartingValue(float start, float max, string format, string shown, float fill)
 		{
-			NewController(10f, 20f, max, format: "{0} pts");
+			NewController(start, 20f, max, format: format);
 
-			Assert.Equal(("10 pts", fill), (mText.text, mBar.fillAmount));
+			Assert.Equal((shown, fill), (mText.text, mBar.fillAmount));
 		}
 
 		[Theory]

@@ -39,6 +39,8 @@ namespace Carbon.UI.Unity.Tests
 			Assert.False(provider.IsEmpty.Value || provider.ContainsOne.Value);
 			Assert.Equal(1, provider.GetIndexOfItem(new UIInt { Value = 5 }));
 			Assert.Equal(-1, provider.GetIndexOfItem(new UIInt { Value = 6 }));
+			Assert.Equal(1, provider.GetIndexOfValue(new UIInt { Value = 5 }));
+			Assert.Equal(1, provider.GetIndexOfValue(provider[1]));
 			provider.Refresh(Items(7));
 			Assert.True(provider.ContainsOne.Value);
 			provider.Clear();
@@ -57,6 +59,7 @@ namespace Carbon.UI.Unity.Tests
 			Assert.Same(a, provider[0].Value);
 			Assert.Same(a, provider[2].Value);
 			Assert.Same(a, provider.First.Value);
+			Assert.Equal(1, provider.GetIndexOfValue(new Cached { Value = new string('b', 1) }));
 			provider.Refresh(Items("c"));
 			Assert.Null(UICache<string, Cached>.GetCachedData("a"));
 			Assert.Null(UICache<string, Cached>.GetCachedData("b"));

@@ -101,6 +101,10 @@ namespace Carbon.UI.Unity.Tests
 			movie.gameObject.SetActive(true);
 
 			Assert.Equal(playing, movie.IsPlaying);
+			movie.Stop();
+			movie.gameObject.SetActive(false);
+			movie.gameObject.SetActive(true);
+			Assert.False(movie.IsPlaying);
 		}
 
 		[Fact]

@@ -34,6 +34,21 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void HidingForgetsThePointer()
+		{
+			UIClickableComponent clickable = NewClickable();
+			Record(clickable, T.MouseOut, T.GameObjectOnDisable);
+			clickable.OnPointerEnter(Ptr());
+			clickable.gameObject.SetActive(false);
+			clickable.gameObject.SetActive(true);
+			clickable.OnPointerDown(Ptr());
+			clickable.OnPointerUp(Ptr());
+
+			Assert.False(clickable.MouseOver);
+			Assert.Equal(new[] { "C MouseOut", "C GameObjectOnDisable" }, mSeen);
+		}
+
+		[Fact]
 		public void SecondClickWithinHalfASecondAndAHandlerIsADoubleClick()
 		{
 			UIClickableComponent clickable = NewClickable();

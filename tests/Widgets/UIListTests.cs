@@ -64,14 +64,11 @@ namespace Carbon.UI.Unity.Tests
 		[Fact]
 		public void SelectionSettersFindTheIndex()
 		{
-			string c = "c";
-			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", "Select"))), "a", "b", c);
+			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", "Select"))), "a", "b", "c");
 			UIComponent owner = list.ListItems[0];
 
-			list.SelectedValue = new UIString { Value = c };
-			Assert.Equal(2, list.SelectedIndex);
 			list.SelectedValue = new UIString { Value = new string('c', 1) };
-			Assert.Equal(-1, list.SelectedIndex);
+			Assert.Equal(2, list.SelectedIndex);
 			list.SelectItemByData(mData.GetItemAtIndex(1));
 			Assert.Equal(1, list.SelectedIndex);
 			list.SelectItemByData(new UIString { Value = "a" });

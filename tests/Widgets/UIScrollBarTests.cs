@@ -111,11 +111,25 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void HorizontalOrientationTurnsTheBar()
+		public void HorizontalOrientationTurnsTheBarSoItsThumbDragsAlongX()
 		{
 			NewBar().Orientation = UIScrollBar.ScrollOrientation.Horizontal;
-
 			Assert.Equal(Quaternion.Euler(0f, 0f, 90f), mBar.transform.rotation);
+
+			UIButton thumb = Part("Thumb");
+			thumb.OnPointerDown(Ptr());
+			thumb.OnBeginDrag(Ptr());
+			foreach (float x in new[] { 20f, 0f })
+			{
+				PointerEventData drag = Ptr();
+				drag.position = new Vector2(x, 0f);
+				drag.delta = new Vector2(x - Input.mousePosition.x, 0f);
+				thumb.OnDrag(drag);
+				Host.SetMousePosition(drag.position);
+				Host.RunFrames(2);
+			}
+
+			Assert.Equal(new[] { "0>0.3", "0.3>0" }, mSeen);
 		}
 	}
 }

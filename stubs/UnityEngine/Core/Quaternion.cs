@@ -62,6 +62,15 @@ namespace UnityEngine
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
 
+		// Rotates a point: v + w * t + u x t, with u the vector part and t = 2 (u x v).
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			float tx = 2f * (q.y * v.z - q.z * v.y);
+			float ty = 2f * (q.z * v.x - q.x * v.z);
+			float tz = 2f * (q.x * v.y - q.y * v.x);
+			return new Vector3(v.x + q.w * tx + q.y * tz - q.z * ty, v.y + q.w * ty + q.z * tx - q.x * tz, v.z + q.w * tz + q.x * ty - q.y * tx);
+		}
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

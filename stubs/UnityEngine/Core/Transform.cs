@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Parent/children/sibling order plus a simple point model: world position = parent world position + local position scaled by
-	// the parents' scales. Rotations are stored and combined (rotation, eulerAngles) but not applied to points.
+	// Parent/children/sibling order plus a simple point model: a point is scaled, rotated and moved by each transform up to the
+	// root (parent space = local position + local rotation * (local scale * point)). lossyScale ignores rotation.
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform m_Parent;
@@ -133,16 +133,18 @@ namespace UnityEngine
 			get { return rotation.eulerAngles; }
 		}
 
-		// Point from this transform's local space to world space (translation and scale only).
+		// Point from this transform's local space to world space.
 		internal Vector3 TransformPoint(Vector3 position)
 		{
-			return this.position + Vector3.Scale(lossyScale, position);
+			Vector3 local = GetLocalPosition() + m_LocalRotation * Vector3.Scale(m_LocalScale, position);
+			return m_Parent != null ? m_Parent.TransformPoint(local) : local;
 		}
 
-		// Point from world space to this transform's local space (translation and scale only).
+		// Point from world space to this transform's local space.
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
-			return Divide(position - this.position, lossyScale);
+			Vector3 local = m_Parent != null ? m_Parent.InverseTransformPoint(position) : position;
+			return Divide(Quaternion.Inverse(m_LocalRotation) * (local - GetLocalPosition()), m_LocalScale);
 		}
 
 		private static Vector3 Divide(Vector3 a, Vector3 b)

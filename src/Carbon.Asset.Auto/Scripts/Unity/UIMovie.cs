@@ -98,6 +98,7 @@ namespace Carbon.UI.Unity
 
             if (mResumeOnEnable || m_AutoPlay)
                 Play();
+            mResumeOnEnable = false;
         }
 
         protected override void OnDisable()

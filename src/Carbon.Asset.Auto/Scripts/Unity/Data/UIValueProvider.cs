@@ -83,7 +83,7 @@ namespace Carbon.UI.Unity
             for (int i = 0; i < Count; i++)
             {
                 TUIData itemData = this[i];
-                if ((object)asTyped.Value == (object)itemData.Value)
+                if (object.Equals(asTyped.Value, itemData.Value))
                     return i;
             }
 

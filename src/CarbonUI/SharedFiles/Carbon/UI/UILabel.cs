@@ -285,6 +285,7 @@ namespace Carbon.UI.Unity
             if (!string.IsNullOrEmpty(m_FormatString))
             {
                 Text = final.ToString();
+                m_TextField.text = string.Format(m_FormatString, final);
             }
             else
             {

@@ -58,6 +58,7 @@ namespace Carbon.UI.Unity
 
         protected override void OnDisable()
         {
+            base.OnDisable();
             MouseDown = false;
         }
 
