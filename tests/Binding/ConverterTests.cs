@@ -102,6 +102,8 @@ namespace Carbon.UI.Unity.Tests
 			path.Add(new[] { new Name("Player"), UIData.kParentPath, new Name("Title") });
 			Assert.Equal(typeof(UIString), model.EvaluateType(path));
 			Assert.Same(model.Title, model.EvaluatePath(path));
+			path.Add(new[] { UIData.kSelfPath });
+			Assert.Equal(typeof(UIString), model.EvaluateType(path));
 		}
 	}
 }

@@ -53,6 +53,17 @@ namespace Carbon.UI.Unity.Tests
 			Host.RunFrame();
 			Assert.Equal("b", view.Texture.name);
 			Assert.True(first == null);
+
+			Model other = Model.Make();
+			other.Image.Value = new StreamableAssetDescriptor("binding", "a.png");
+			UIDataBinding binding = new UIDataBinding(Property("Image", "Texture", "ConvertToTexture"));
+			binding.Setup(view, typeof(Model));
+			binding.Process(other);
+			Texture loaded = view.Texture;
+			binding.Process(null);
+			UIService.Instance.UnloadUnusedAssets();
+			Assert.Null(view.Texture);
+			Assert.True(loaded == null);
 		}
 
 		[Theory]
@@ -75,6 +86,21 @@ namespace Carbon.UI.Unity.Tests
 			UILabel label = Label(Def(UIDataBinding.BindingType.Method, null, "Describe"));
 			Run();
 			Assert.Equal("UILabel:hi", label.Text);
+
+			UIDataBinding binding = new UIDataBinding(Def(UIDataBinding.BindingType.Method, null, "Describe"));
+			binding.Setup(label, typeof(Model));
+			binding.Process(Model.Make("other"));
+			Assert.Equal("UILabel:other", label.Text);
+			binding.Process(null);
+			Assert.Null(label.Text);
+		}
+
+		[Fact]
+		public void BindingWithoutWrapperIsSkipped()
+		{
+			UILabel label = Label(Def(UIDataBinding.BindingType.Value, null), Property("Title", "Text"));
+			Run();
+			Assert.Equal("hi", label.Text);
 		}
 
 		[Fact]

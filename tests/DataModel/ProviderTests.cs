@@ -60,6 +60,8 @@ namespace Carbon.UI.Unity.Tests
 			Assert.Same(a, provider[2].Value);
 			Assert.Same(a, provider.First.Value);
 			Assert.Equal(1, provider.GetIndexOfValue(new Cached { Value = new string('b', 1) }));
+			provider[0].ClearValue();
+			Assert.Equal(2, provider.GetIndexOfValue(new Cached { Value = "a" }));
 			provider.Refresh(Items("c"));
 			Assert.Null(UICache<string, Cached>.GetCachedData("a"));
 			Assert.Null(UICache<string, Cached>.GetCachedData("b"));

@@ -28,6 +28,8 @@ namespace Carbon.UI.Unity.Tests
 		[InlineData(3.75f, "3", "3")]
 		[InlineData(0.25f, "0", "0.2")]
 		[InlineData(12f, "12", "12")]
+		[InlineData(2e9f, "2000000000", "2000000000")]
+		[InlineData(1.5e-7f, "0", "0.0")]
 		public void FloatsShowWholePartDetailedOneDecimalBelowOne(float value, string plain, string detailed)
 		{
 			Assert.Equal(plain, new UIFloat { Value = value }.GetValueAsString());
@@ -52,8 +54,12 @@ namespace Carbon.UI.Unity.Tests
 		{
 			UIEnum<Suit> data = new UIEnum<Suit>();
 			Assert.Equal(Suit.Hearts, data.Value);
+			Assert.Equal("Hearts", data.GetValueAsString());
 			data.Value = Suit.Spades;
 			Assert.Equal("Spades", data.GetValueAsString());
+			int revision = data.DataRevision;
+			data.Value = Suit.Spades;
+			Assert.Equal(revision, data.DataRevision);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Carbon.Core;
+using Carbon.Core.Unity;
 using Carbon.UI.Unity;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,17 @@ namespace Carbon.UI.Unity.Tests
 			Host.RunFrame();
 
 			Assert.True(texture == null);
+		}
+
+		[Fact]
+		public void FailedBundleLoadStillCompletesItsHandle()
+		{
+			var seen = new List<AssetBundle>();
+			BundleLoadHandle handle = UIService.Instance.AssetBundleManager.LoadBundleAsync("missing", BundleLifetime.UntilSceneUnload);
+			handle.OnDone(seen.Add);
+			Host.RunFrame();
+			handle.OnDone(seen.Add);
+			Assert.Equal(new AssetBundle[] { null, null }, seen);
 		}
 
 		[Theory]

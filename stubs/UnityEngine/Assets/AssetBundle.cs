@@ -62,6 +62,7 @@ namespace UnityEngine
 				asset = (Object)Activator.CreateInstance(typeof(T));
 			}
 			asset.name = Path.GetFileNameWithoutExtension(file);
+			asset.IsAsset = true;
 			m_Loaded.Add(asset);
 			return (T)asset;
 		}
@@ -73,7 +74,7 @@ namespace UnityEngine
 			{
 				foreach (Object asset in m_Loaded)
 				{
-					DestroyImmediate(asset);
+					DestroyImmediate(asset, true);
 				}
 			}
 			m_Loaded.Clear();

@@ -9,6 +9,9 @@ namespace UnityEngine
 		// Set once the object has really been destroyed (not merely scheduled by Destroy).
 		internal bool IsDestroyed;
 
+		// Set on what an AssetBundle loads: an asset is only destroyed by DestroyImmediate(asset, true).
+		internal bool IsAsset;
+
 		// A component shares its GameObject's name.
 		public virtual string name
 		{
@@ -19,12 +22,29 @@ namespace UnityEngine
 		// Deferred: the object is destroyed at the end of the current Host.RunFrame (or of the next one when called between frames).
 		public static void Destroy(Object obj)
 		{
-			Engine.ScheduleDestroy(obj);
+			if (!RefusedAsset(obj, false))
+			{
+				Engine.ScheduleDestroy(obj);
+			}
 		}
 
-		public static void DestroyImmediate(Object obj)
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
 		{
-			Engine.DestroyNow(obj);
+			if (!RefusedAsset(obj, allowDestroyingAssets))
+			{
+				Engine.DestroyNow(obj);
+			}
+		}
+
+		// An asset is left alone, with an error logged, unless destroying assets is allowed.
+		private static bool RefusedAsset(Object obj, bool allowDestroyingAssets)
+		{
+			if ((object)obj == null || !obj.IsAsset || allowDestroyingAssets)
+			{
+				return false;
+			}
+			Debug.LogError("Destroy refused: '" + obj.name + "' is an asset; only DestroyImmediate(asset, true) destroys an asset.");
+			return true;
 		}
 
 		// Clones the original's whole GameObject hierarchy under the parent, keeping the local values (see ObjectCloner); for a

@@ -188,9 +188,9 @@ namespace Carbon.UI.Unity
                     {
                         propertyData = CreateDataInstance(info.FieldType) as UIData;
                         info.SetValue(this, propertyData);
-
-                        propertyData.Self.Parent = Self;
                     }
+
+                    propertyData.Self.Parent = Self;
 
                     reference = CreateDataInstance(kDataReferenceType, info.FieldType) as UIDataRef;
                     reference.Name = StringToName(info.Name);

@@ -35,7 +35,7 @@ namespace Carbon.UI.Unity
                         }
                         else
                         {
-                            Type propertyType = null;
+                            Type propertyType = UIData.kSelfPath.Equals(name) ? dataType : null;
 
                             foreach (FieldInfo info in dataType.GetAttributeTaggedFields<DataBindableAttribute>(BindingFlags.Instance | BindingFlags.Public))
                             {

@@ -20,7 +20,8 @@ namespace Carbon.Core.Unity
 			return mBundles.ContainsKey(bundleName);
 		}
 
-		// The handle's OnDone callbacks run once the bundle has loaded, during a later frame (at once if it already has).
+		// The handle's OnDone callbacks run once the bundle has loaded, during a later frame (at once if it already has); they are
+		// given null when it could not be loaded.
 		public BundleLoadHandle LoadBundleAsync(string bundleName, BundleLifetime lifetime)
 		{
 			BundleLoadHandle handle;
@@ -42,11 +43,7 @@ namespace Carbon.Core.Unity
 			request.completed += (operation) =>
 			{
 				mPendingLoads.Remove(bundleName);
-				AssetBundle bundle = GetOrAdd(bundleName, request.assetBundle);
-				if (bundle != null)
-				{
-					handle.Complete(bundle);
-				}
+				handle.Complete(GetOrAdd(bundleName, request.assetBundle));
 			};
 			return handle;
 		}
@@ -84,7 +81,7 @@ namespace Carbon.Core.Unity
 			UnityEngine.Object asset;
 			if (mLoadedAssets.Remove((ReflectionTypeHelpers.GetType<T>.kType, descriptor), out asset))
 			{
-				UnityEngine.Object.Destroy(asset);
+				UnityEngine.Object.DestroyImmediate(asset, true);
 			}
 		}
 

@@ -6,16 +6,17 @@ namespace Carbon.Core.Unity
 {
 	/// <summary>
 	/// The load of one asset bundle, as returned by <see cref="AssetBundleManager.LoadBundleAsync"/>: callbacks given to
-	/// <see cref="OnDone"/> run once the bundle has loaded (at once if it already has).
+	/// <see cref="OnDone"/> run once the bundle has loaded (at once if it already has), with null when it could not be loaded.
 	/// </summary>
 	public sealed class BundleLoadHandle
 	{
 		private readonly List<Action<AssetBundle>> mCallbacks = new List<Action<AssetBundle>>();
 		private AssetBundle mBundle;
+		private bool mDone;
 
 		public void OnDone(Action<AssetBundle> onDone)
 		{
-			if (mBundle != null)
+			if (mDone)
 			{
 				onDone(mBundle);
 			}
@@ -28,6 +29,7 @@ namespace Carbon.Core.Unity
 		internal void Complete(AssetBundle bundle)
 		{
 			mBundle = bundle;
+			mDone = true;
 			foreach (Action<AssetBundle> callback in mCallbacks)
 			{
 				callback(bundle);

@@ -15,6 +15,7 @@ namespace Carbon.UI.Unity
     #region Operations
     protected void CreateFunctionWrapper(UIData uiData, string methodName)
     {
+      mMethod = null;
       if ((uiData != null) && uiData.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance) != null)
         mMethod = (Func<UIComponent, TProperty>)Delegate.CreateDelegate(ReflectionTypeHelpers.GetType<Func<UIComponent, TProperty>>.kType, uiData, methodName);
     }

@@ -28,10 +28,11 @@ namespace Carbon.UI.Unity
     /// <summary>
     /// On process we check to see if we've got a new asset to load, if so, we attempt to load the asset, and then
     /// set the property or send in the error texture if we can't load the new asset for whatever reason
+    /// When the bound data is gone, the loaded texture is unloaded and taken off the view.
     /// </summary>
     public override void Process(UIData data)
     {
-      if (!CheckDataChanged(data))
+      if (!CheckDataChanged(data) && ((mModelProperty != null && mModelProperty.Data != null) || !mTextureAssetDescriptor.IsValid()))
         return;
 
       if (mTextureAssetDescriptor.IsValid())

@@ -78,7 +78,7 @@ namespace Carbon.UI.Unity
             for (int i = 0; i < Count; i++)
             {
                 UIValueRef<TUIData> itemValue = this[i];
-                if (object.Equals(asTyped.Value, itemValue.Value.Value))
+                if (itemValue.Value != null && object.Equals(asTyped.Value, itemValue.Value.Value))
                     return i;
             }
 

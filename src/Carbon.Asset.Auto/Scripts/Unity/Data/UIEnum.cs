@@ -17,7 +17,7 @@ namespace Carbon.UI.Unity
 
         public override bool Equals(Enum value)
         {
-            return Value == value;
+            return object.Equals(Value, value);
         }
 
         private string mEnumValueAsString;

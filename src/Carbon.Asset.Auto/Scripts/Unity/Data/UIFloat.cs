@@ -34,6 +34,10 @@ namespace Carbon.UI.Unity
                 using (TempStringBuilder tempValue = StringBuilderPool.Reserve())
                 {
                     tempValue.Value.Append(Value);
+                    if (tempValue.Value.ToString().IndexOf('E') >= 0)
+                    {
+                        tempValue.Value.Clear().Append(Value.ToString("F9")); // All digits, not the exponent form
+                    }
 
                     for (var idx = 0; idx < tempValue.Value.Length; idx++)
                     {

@@ -21,7 +21,7 @@ namespace Carbon.UI.Unity
 
         public override bool Equals(string value)
         {
-            return Value == value;
+            return mValue == value;
         }
 
         //-------------------------------------------------------------------------- PRIVATE

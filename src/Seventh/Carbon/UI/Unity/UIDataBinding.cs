@@ -111,7 +111,7 @@ namespace Carbon.UI.Unity
 			mDef.DataConverterName   = other.DataConverterName;
 			mDef.FunctionHandlerName = other.FunctionHandlerName;
 			mDef.MethodName          = other.MethodName;
-			mDef.MethodParameters    = other.MethodParameters;
+			mDef.MethodParameters    = other.MethodParameters != null ? new List<string>(other.MethodParameters) : null;
 			mDef.ActionEventType     = other.ActionEventType;
 		}
 
@@ -206,8 +206,8 @@ namespace Carbon.UI.Unity
 					wrapperType = BindingWrapper.CreateWrapperType(kEventWrapperType, mOwnerType, viewProperty.PropertyType);
 				}
 
-				mWrapper = (BindingWrapper) Activator.CreateInstance(wrapperType);
-				mWrapper.Initialize(this);
+				mWrapper = wrapperType != null ? (BindingWrapper) Activator.CreateInstance(wrapperType) : null;
+				mWrapper?.Initialize(this);
 			}
 
 			return mWrapper != null;
