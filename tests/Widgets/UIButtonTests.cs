@@ -66,6 +66,19 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void ToggleReleasedOutsideNeitherClicksNorFlips()
+		{
+			UIButton button = NewButton("B", ("m_Behavior", "Toggle"));
+			button.OnPointerEnter(Ptr());
+			button.OnPointerDown(Ptr());
+			button.OnPointerExit(Ptr());
+			button.OnPointerUp(Ptr());
+
+			Assert.False(button.Selected);
+			Assert.Empty(mSeen);
+		}
+
+		[Fact]
 		public void RadioSelectsTheClickedButtonOnlyInItsGroup()
 		{
 			UIButton a = NewButton("A", ("m_Behavior", "Radio"), ("m_Group", 9));

@@ -83,6 +83,19 @@ namespace Carbon.UI.Unity.Tests
 			Assert.Equal(0, list.SelectedIndex);
 		}
 
+		[Fact]
+		public void SelectFirstKeepsTheSelectionWhenTheListRefreshes()
+		{
+			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", "Select"))), "a", "b", "c");
+			Assert.Equal(0, list.SelectedIndex);
+			list.SelectedIndex = 1;
+
+			list.SetSort((x, y) => string.CompareOrdinal(((UIString)y).Value, ((UIString)x).Value), true);
+			Host.RunFrames(2);
+
+			Assert.Equal("b", ((UIString)list.SelectedObject).Value);
+		}
+
 		[Theory]
 		[InlineData(false, "c", "b", "a")]
 		[InlineData(true, "a", "b", "c")]

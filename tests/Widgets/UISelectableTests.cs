@@ -62,11 +62,14 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
-		public void SpaceKeyFiresEscapeKeydown()
+		public void EscapeKeyNotSpaceFiresEscapeKeydown()
 		{
 			Record(NewButton(), UIEvent.EventType.EscapeKeydown);
 
 			Host.PressKey(KeyCode.Space);
+			Host.RunFrame();
+			Assert.Empty(mSeen);
+			Host.PressKey(KeyCode.Escape);
 			Host.RunFrame();
 
 			Assert.Equal(new[] { "B EscapeKeydown" }, mSeen);

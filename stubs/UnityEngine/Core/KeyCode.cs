@@ -4,6 +4,7 @@ namespace UnityEngine
 	// Unity's numbering for the keys listed.
 	public enum KeyCode
 	{
+		Escape = 27,
 		Space = 32,
 	}
 }

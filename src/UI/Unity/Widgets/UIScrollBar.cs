@@ -38,6 +38,7 @@ namespace Carbon.UI.Unity
         private Vector2 mThumbBeginDragLocalPosition;
         private Camera mCurrentEventCamera;
         private float mCumulativeDragMove = 0f;
+        private bool mScrollEndFired;
 
         public float Value => m_Value;
 
@@ -123,8 +124,8 @@ namespace Carbon.UI.Unity
                         ScrollByPage(mTrackDirection);
                     }
                 }
-                else if (m_Orientation == ScrollOrientation.Horizontal &&
-                            Mathf.Sign(mTrackDirection) == Mathf.Sign(m_Thumb.RectTransform.position.y - Input.mousePosition.x))
+                else if (m_Orientation == ScrollOrientation.Horizontal && mCurrentEventCamera != null &&
+                            Mathf.Sign(mTrackDirection) == Mathf.Sign(Input.mousePosition.x - mCurrentEventCamera.WorldToScreenPoint(m_Thumb.RectTransform.position).x))
                 {
                     mTimer = kRepeatInterval;
                     ScrollByPage(mTrackDirection);
@@ -145,10 +146,11 @@ namespace Carbon.UI.Unity
                 m_Thumb.gameObject.SetActiveExt(Scrollable.ScrollActive);
             }
 
-            if(m_Value == 1f)
+            if(m_Value == 1f && !mScrollEndFired)
             {
                 FireEvent(UIScrollEndEvent.Get(this));
             }
+            mScrollEndFired = m_Value == 1f;
         }
 
         public void ResetScroll(UIEvent uiEvent)
@@ -282,7 +284,7 @@ namespace Carbon.UI.Unity
                         else
                         {
                             // How many full scrolls we can take full weight of cumulative move
-                            ScrollByItem(Mathf.Max(1, mouseMove / Scrollable.ItemsPerScroll));
+                            ScrollByItem(Mathf.Max(1, mCumulativeDragMove / Scrollable.ItemsPerScroll));
                             mCumulativeDragMove = ((mCumulativeDragMove / oneScrollHeight) - Mathf.Floor(mCumulativeDragMove / oneScrollHeight)) * oneScrollHeight;
                         }
                     }

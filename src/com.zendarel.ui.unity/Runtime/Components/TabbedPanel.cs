@@ -37,7 +37,7 @@ namespace Carbon.UI.Unity
 
         protected override void Initialize()
         {
-            ShowPanel(m_Tabs[0].Name);
+            CurrentTab = m_Tabs[0].Name;
             base.Initialize();
         }
 
@@ -71,7 +71,7 @@ namespace Carbon.UI.Unity
 
         public void HandleTabShowEvent(UIEvent uiEvent)
         {
-            ShowPanel(uiEvent.Owner.UserData);
+            CurrentTab = uiEvent.Owner.UserData;
         }
     }
 

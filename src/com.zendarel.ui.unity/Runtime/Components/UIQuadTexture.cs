@@ -15,7 +15,7 @@ namespace Carbon.UI.Unity
         [SerializeField]
         protected Renderer m_Renderer;
 
-        public Renderer Renderer { get => m_Renderer ?? (m_Renderer = GetComponent<Renderer>()); }
+        public Renderer Renderer { get => m_Renderer != null ? m_Renderer : (m_Renderer = GetComponent<Renderer>()); }
 
         [DataBindable]
         public Texture Texture
@@ -49,6 +49,12 @@ namespace Carbon.UI.Unity
         {
             Renderer.material.color         = m_Color;
             Renderer.material.mainTexture   = m_Texture;
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            Destroy(Renderer.material);
         }
     }
 }

@@ -159,7 +159,7 @@ namespace Carbon.UI.Unity
                 UpdateAnimationState();
             }
 
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 FireEvent(UIEscapeKeyDownEvent.Get(this));
             }

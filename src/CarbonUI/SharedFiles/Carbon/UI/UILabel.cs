@@ -132,8 +132,11 @@ namespace Carbon.UI.Unity
                 m_TextField = GetComponentInChildren<TextMeshProUGUI>(true);
             }
 
-            DefaultFont = m_TextField.font;
-            DefaultFontSize = m_TextField.fontSize;
+            if (m_TextField != null)
+            {
+                DefaultFont = m_TextField.font;
+                DefaultFontSize = m_TextField.fontSize;
+            }
 
             Debug.Assert(m_TextField != null, "[TP] Expected m_TextField to have a value assigned");
         }

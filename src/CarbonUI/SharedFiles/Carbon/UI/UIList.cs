@@ -355,7 +355,7 @@ namespace Carbon.UI.Unity
                 mLayoutGroup.enabled = true;
             }
 
-            if (m_SelectFirstItem)
+            if (m_SelectFirstItem && mSelectedIndex < 0)
             {
                 SelectedIndex = 0;
             }

@@ -44,7 +44,7 @@ namespace Carbon.UI.Unity
 		{
 			get
 			{
-				return m_TextField ?? (m_TextField = GetComponentInChildren<TextMeshProUGUI>(true));
+				return m_TextField != null ? m_TextField : (m_TextField = GetComponentInChildren<TextMeshProUGUI>(true));
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace Carbon.UI.Unity
 		{
 			get
 			{
-				return m_UITexture ?? (m_UITexture = GetComponentInChildren<UITexture>(true));
+				return m_UITexture != null ? m_UITexture : (m_UITexture = GetComponentInChildren<UITexture>(true));
 			}
 		}
 
@@ -188,7 +188,7 @@ namespace Carbon.UI.Unity
 
 		public override void OnPointerUp(PointerEventData eventData)
 		{
-			if (MouseDownState() && !m_Disabled)
+			if (MouseDownState() && MouseOver && !m_Disabled)
 			{
 				HandleSelectionBehaviour();
 			}
