@@ -144,6 +144,17 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void ParentRectTransformIsThatOfAParentWidgetElseNull()
+		{
+			UIPanel parent = Create<UIPanel>("Parent");
+			UIPanel child = Create<UIPanel>("Child", parent);
+			UIPanel modelChild = Create<UIPanel>("ModelChild", Create<UI3DModel>("Model"));
+
+			Assert.Same(parent.RectTransform, child.ParentRectTransform);
+			Assert.Null(modelChild.ParentRectTransform);
+		}
+
+		[Fact]
 		public void StartInitialisesOnlyWhenTheBinderExists()
 		{
 			UIDataBinder.Instance = null;

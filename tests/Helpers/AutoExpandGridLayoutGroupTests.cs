@@ -55,6 +55,17 @@ namespace Carbon.UI.Unity.Tests
 			Assert.Equal((170f, 170f, 65f), (mGrid.minWidth, mGrid.preferredWidth, mGrid.minHeight));
 		}
 
+		[Fact]
+		public void ExpandedCellsFillTheWidthInsidePaddingWhateverTheAlignment()
+		{
+			mGrid.padding.left = 10;
+			mGrid.padding.right = 20;
+			Host.SetField(mGrid, "m_ChildAlignment", TextAnchor.UpperRight);
+			Layout(Grid.Constraint.FixedColumnCount, 3, Grid.Corner.UpperLeft, Grid.Axis.Horizontal);
+
+			AssertCells(90f, 10, 0, 110, 0, 210, 0, 10, 35);
+		}
+
 		[Theory]
 		[InlineData(Grid.Constraint.FixedColumnCount, 3, Grid.Corner.LowerRight, Grid.Axis.Horizontal, 100f, 170f, 170f, 65f, new float[] { 220, 35, 110, 35, 0, 35, 220, 0 })]
 		[InlineData(Grid.Constraint.FixedColumnCount, 3, Grid.Corner.UpperLeft, Grid.Axis.Vertical, 155f, 170f, 170f, 65f, new float[] { 0, 0, 0, 35, 165, 0, 165, 35 })]

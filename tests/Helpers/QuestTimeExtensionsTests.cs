@@ -10,7 +10,7 @@ namespace Carbon.UI.Unity.Tests
 	{
 		private static string Expected(DateTime now)
 		{
-			return string.Format("{0:D2} {1:D2} {2:D2} {3:D2}", 6 - now.DayOfYear % 7, 23 - now.Hour, 59 - now.Minute, 59 - now.Second);
+			return string.Format("{0:D2} {1:D2} {2:D2} {3:D2}", 6 - (int)now.DayOfWeek, 23 - now.Hour, 59 - now.Minute, 59 - now.Second);
 		}
 
 		[Fact]

@@ -111,6 +111,11 @@ namespace Carbon.UI.Unity.Tests
 			UIAbilityHelper.GetEntityUncategorizedAbilities(entity, kCommander, views);
 
 			Assert.Equal(new[] { 2, 6 }, views.Select(v => v.Attributes.ID));
+
+			views.Clear();
+			UIAbilityHelper.GetEntityUncategorizedAbilities(NewEntity(EntityLifetimeStage.Alive), kCommander, views);
+
+			Assert.Equal(new[] { 1, 2, 4, 6 }, views.Select(v => v.Attributes.ID));
 		}
 	}
 }

@@ -70,6 +70,20 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void LoadDoneAfterAssetChangeOrUnbindInstantiatesOnlyTheLatestAsset()
+		{
+			UI3DModel model = Model();
+			model.ModelAsset = kCrate;
+			model.ModelAsset = new StreamableAssetDescriptor("media", "Barrel.prefab");
+			model.ModelAsset = kCrate;
+			((IUse<AssetBundleManager>)model).Unbind(mBundles);
+			Host.RunFrame();
+
+			Assert.Equal(1, model.transform.childCount);
+			Assert.Equal("Crate(Clone)", model.transform.GetChild(0).name);
+		}
+
+		[Fact]
 		public void SetUpLoadsModel()
 		{
 			UI3DModel model = Create<UI3DModel>("Model", null, false);

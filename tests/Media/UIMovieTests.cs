@@ -108,6 +108,18 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void DestroyingMovieDestroysItsTarget()
+		{
+			UIMovie movie = Movie();
+			movie.Movie = new VideoClip();
+			RenderTexture target = movie.VideoPlayer.targetTexture;
+			Object.Destroy(movie.gameObject);
+			Host.RunFrame();
+
+			Assert.True(target == null);
+		}
+
+		[Fact]
 		public void PlaybackSpeedFollowsTimeScale()
 		{
 			UIMovie movie = Movie();

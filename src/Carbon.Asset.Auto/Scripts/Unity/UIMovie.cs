@@ -114,6 +114,14 @@ namespace Carbon.UI.Unity
             VideoPlayer.loopPointReached -= VideoIsFinished;
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            if (mVideoRT != null)
+                Destroy(mVideoRT);
+        }
+
         protected override void Initialize()
         {
             base.Initialize();

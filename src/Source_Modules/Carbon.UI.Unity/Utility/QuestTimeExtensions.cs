@@ -35,7 +35,7 @@ namespace Carbon.Core.Unity.Utility
         private void CalculateTime()
         {
 
-            theDayToNextWeek = 7 - (DateTime.Now.DayOfYear % 7) - 1;
+            theDayToNextWeek = 7 - (int)DateTime.Now.DayOfWeek - 1;
             remainHours = 24 - (DateTime.Now.TimeOfDay.Hours) - 1;
             remainMinutes = 60 - (DateTime.Now.TimeOfDay.Minutes) - 1;
             remainSeconds = 60 - (DateTime.Now.TimeOfDay.Seconds) - 1;

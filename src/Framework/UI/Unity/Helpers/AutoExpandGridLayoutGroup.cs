@@ -230,7 +230,7 @@ namespace Carbon.UI.Unity
             }
 
             Vector2 requiredSpace = new Vector2(
-                actualCellCountX * cellSize.x + (actualCellCountX - 1) * spacing.x,
+                width - padding.horizontal,
                 actualCellCountY * cellSize.y + (actualCellCountY - 1) * spacing.y
             );
             Vector2 startOffset = new Vector2(
@@ -258,7 +258,7 @@ namespace Carbon.UI.Unity
                 if (cornerY == 1)
                     positionY = actualCellCountY - 1 - positionY;
 
-                float cellWidth = (width - spacing[0] * (actualCellCountX - 1)) / actualCellCountX;
+                float cellWidth = (requiredSpace.x - spacing[0] * (actualCellCountX - 1)) / actualCellCountX;
                 SetChildAlongAxis(rectChildren[i], 0, startOffset.x + (cellWidth + spacing[0]) * positionX, cellWidth);
                 SetChildAlongAxis(rectChildren[i], 1, startOffset.y + (cellSize[1] + spacing[1]) * positionY,
                     cellSize[1]);

@@ -36,7 +36,13 @@ namespace Carbon.UI.Unity
 
 			abilityViews.AddRange(unbuffedAbilityViewsForEntity);
 
-			foreach(var layout in entity.GetBuffedElement<AbilityLayoutCollectionAttributes>().ButtonLayoutCollection)
+			var abilityLayoutAttributes = entity.GetBuffedElement<AbilityLayoutCollectionAttributes>();
+			if (abilityLayoutAttributes == null)
+			{
+				return;
+			}
+
+			foreach(var layout in abilityLayoutAttributes.ButtonLayoutCollection)
 			{
 				var arrangement = layout.Layouts;
 

@@ -23,7 +23,7 @@ namespace Carbon.UI.Unity
 
         public RectTransform ParentRectTransform
         {
-            get { return ((UIWidgetComponent)ParentComponent)?.RectTransform; }
+            get { return (ParentComponent as UIWidgetComponent)?.RectTransform; }
         }
 
         public override bool IsCanvasElement

@@ -90,8 +90,10 @@ namespace Carbon.UI.Unity
                 // Ensure bundle is loaded
                 if (!mBundleManager.IsBundleLoaded(m_ModelAsset.AssetBundleToLoad))
                 {
+                    var modelAsset = m_ModelAsset;
+                    var bundleManager = mBundleManager;
                     mBundleManager.LoadBundleAsync(m_ModelAsset.AssetBundleToLoad, BundleLifetime.UntilSceneUnload).OnDone(
-                        (bundle) => LoadModel(m_ModelAsset, mBundleManager));
+                        (bundle) => LoadModel(modelAsset, bundleManager));
                 }
                 else
                 {
@@ -102,7 +104,7 @@ namespace Carbon.UI.Unity
 
         protected virtual void LoadModel(StreamableAssetDescriptor modelAsset, AssetBundleManager bundleManager)
         {
-            if (gameObject.activeInHierarchy && modelAsset.IsValid() && modelAsset.Equals(m_ModelAsset))
+            if (gameObject.activeInHierarchy && modelAsset.IsValid() && modelAsset.Equals(m_ModelAsset) && mLoadedModel == null)
             {
                 var model = bundleManager.LoadAssetBlocking<GameObject>(modelAsset);
                 mLoadedModel = Object.Instantiate(model, transform);
