@@ -109,6 +109,17 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void MissingBundleLoadsNothing()
+		{
+			UI3DModel model = Model();
+			model.ModelAsset = new StreamableAssetDescriptor("missing", "Crate.prefab");
+			Host.RunFrame();
+
+			Assert.Equal(0, model.transform.childCount);
+			Assert.DoesNotContain(mLog, line => line.StartsWith("Exception"));
+		}
+
+		[Fact]
 		public void RegisteredWhileEnabled()
 		{
 			UIService.Instance.AddRegistrar<UI3DModel>(this);

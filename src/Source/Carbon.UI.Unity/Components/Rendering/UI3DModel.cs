@@ -93,7 +93,7 @@ namespace Carbon.UI.Unity
                     var modelAsset = m_ModelAsset;
                     var bundleManager = mBundleManager;
                     mBundleManager.LoadBundleAsync(m_ModelAsset.AssetBundleToLoad, BundleLifetime.UntilSceneUnload).OnDone(
-                        (bundle) => LoadModel(modelAsset, bundleManager));
+                        (bundle) => { if (bundle != null) LoadModel(modelAsset, bundleManager); });
                 }
                 else
                 {
