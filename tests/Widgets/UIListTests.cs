@@ -113,6 +113,14 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Fact]
+		public void LinksShowTheFirstDataWhenThereIsMoreDataThanItems()
+		{
+			UIList list = Fill(Wake(NewList(2, ("m_MaintainDataObjectLinks", true))), "a", "b", "c");
+
+			Assert.Equal(new[] { "a", "b" }, Shown(list));
+		}
+
+		[Fact]
 		public void WithScrollBarAndGridShowsAWindowThatTheWheelMoves()
 		{
 			UIList list = NewList(3);

@@ -52,15 +52,22 @@ namespace Carbon.UI.Unity.Tests
 		}
 
 		[Theory]
-		[InlineData(-80f, 0.9f)]
-		[InlineData(40f, 0.1f)]
-		[InlineData(-30f, 0.5f)]
-		public void TrackPressPagesTowardsThePress(float y, float value)
+		[InlineData(-80f, 0.9f, false)]
+		[InlineData(40f, 0.1f, false)]
+		[InlineData(-30f, 0.5f, false)]
+		[InlineData(-80f, 0.9f, true)]
+		[InlineData(40f, 0.1f, true)]
+		public void TrackPressPagesTowardsThePress(float y, float value, bool horizontal)
 		{
 			NewBar().ScrollTo(0.5f);
+			if (horizontal)
+			{
+				mBar.Orientation = UIScrollBar.ScrollOrientation.Horizontal;
+			}
 			Host.RunFrame();
 			PointerEventData data = Ptr();
-			data.position = new Vector2(0f, y);
+			// Turned a quarter to the left, the bar's downward is rightward.
+			data.position = horizontal ? new Vector2(-y, 0f) : new Vector2(0f, y);
 			data.pressEventCamera = mCamera.GetComponent<Camera>();
 
 			Part("Track").OnPointerDown(data);

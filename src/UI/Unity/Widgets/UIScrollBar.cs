@@ -199,6 +199,16 @@ namespace Carbon.UI.Unity
             if (mCurrentEventCamera == null)
                 return 0;
             m_Thumb.RectTransform.GetWorldCorners(sWorldPositionArray);
+            if (m_Orientation == ScrollOrientation.Horizontal)
+            {
+                // Turned a quarter to the left, the thumb's corners [0] and [1] lie on its right and left edges.
+                if (mCurrentEventCamera.WorldToScreenPoint(sWorldPositionArray[0]).x < screenPosition.x)
+                    return 1;
+                else if (mCurrentEventCamera.WorldToScreenPoint(sWorldPositionArray[1]).x > screenPosition.x)
+                    return -1;
+                else
+                    return 0;
+            }
             if (mCurrentEventCamera.WorldToScreenPoint(sWorldPositionArray[0]).y > screenPosition.y)
                 return 1;
             else if (mCurrentEventCamera.WorldToScreenPoint(sWorldPositionArray[1]).y < screenPosition.y)

@@ -460,8 +460,8 @@ namespace Carbon.UI.Unity
                 mUnassignedListItems.Add(listItem);
             }
 
-            // setup all the cells that need to track with the data
-            for (int i = 0; mFilteredDataProvider != null && i < mFilteredDataProvider.Count; ++i)
+            // setup all the cells that need to track with the data, as long as there are cells left
+            for (int i = 0; mFilteredDataProvider != null && i < mFilteredDataProvider.Count && mUnassignedListItems.Count > 0; ++i)
             {
                 UIData data = mFilteredDataProvider.GetItemAtIndex(i);
                 if (mDataMap.ContainsKey(data) == false)
