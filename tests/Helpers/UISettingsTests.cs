@@ -15,7 +15,7 @@ namespace Carbon.UI.Unity.Tests
 			{
 				root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
 			}
-			Application.dataPath = Path.Combine(root, "src", "Carbon", "Generator", "UI", "UnityProject", "Assets");
+			Application.dataPath = Path.Combine(root, "src");
 
 			Assert.Equal("UI Settings", UISettings.Instance.name);
 			Assert.Equal(("UI", "UI/Styles"), (UISettings.DefaultDataRoot, UISettings.StyleFolder));
