@@ -46,7 +46,7 @@ namespace Carbon.UI.Unity.Tests
 
 		private List<Button> Categorized(Entity<Pres> entity, bool observer, params Button[] already)
 		{
-			SELRENEXHashSet<Button> result = new SELRENEXHashSet<Button>(8);
+			HashSet<Button> result = new HashSet<Button>(8);
 			foreach (Button button in already)
 			{
 				result.Add(button);

@@ -2,6 +2,7 @@ using Carbon.Core;
 using Carbon.Core.Collections;
 using Carbon.Core.Unity;
 using System;
+using System.Collections.Generic;
 
 namespace Carbon.UI.Unity
 {
@@ -18,7 +19,7 @@ namespace Carbon.UI.Unity
 		TStoredValue[] mItems;
 		int            mCount;
 
-		readonly SELRENEXHashSet<DataProviderUpdateDelegate> mProviderUpdaters = new SELRENEXHashSet<DataProviderUpdateDelegate>(kExpectedUpdaters);
+		readonly HashSet<DataProviderUpdateDelegate> mProviderUpdaters = new HashSet<DataProviderUpdateDelegate>(kExpectedUpdaters);
 
 		public UIDataProviderBase()
 		{

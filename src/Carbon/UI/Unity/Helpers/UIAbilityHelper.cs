@@ -13,7 +13,7 @@ namespace Carbon.UI.Unity
 {
 	public static class UIAbilityHelper
 	{
-		public static void GetCategorizedAbilities(Entity<Pres> entity, Entity<Pres> localPresCommander, SELRENEXHashSet<AbilityButtonCategoryEntryAttributes> result, ICommanderInteractionProvider<Pres> commanderInteractionProvider, RequirementValidator<Pres> requirementValidator, int layoutIndex, bool IsObserver)
+		public static void GetCategorizedAbilities(Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, ICommanderInteractionProvider<Pres> commanderInteractionProvider, RequirementValidator<Pres> requirementValidator, int layoutIndex, bool IsObserver)
 		{
             if (entity != Entity<Pres>.None)
             {
@@ -85,7 +85,7 @@ namespace Carbon.UI.Unity
 			return null;
 		}
 
-		private static void DetermineAbilityButtonArrangementForLayout(AbilityButtonLayoutAttributes layout, Entity<Pres> entity, Entity<Pres> localPresCommander, SELRENEXHashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator, bool IsObserver)
+		private static void DetermineAbilityButtonArrangementForLayout(AbilityButtonLayoutAttributes layout, Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator, bool IsObserver)
 		{
 			var arrangement = layout.Categories;
 
@@ -112,7 +112,7 @@ namespace Carbon.UI.Unity
             }
         }
 
-		private static void DetermineAbilityButtonArrangementForCategory(AbilityButtonCategoryAttributes categoryAttributes, Entity<Pres> entity, Entity<Pres> localPresCommander, SELRENEXHashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator)
+		private static void DetermineAbilityButtonArrangementForCategory(AbilityButtonCategoryAttributes categoryAttributes, Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator)
 		{
 			for (var j = 0; j < categoryAttributes.Buttons.Length; ++j)
 			{
