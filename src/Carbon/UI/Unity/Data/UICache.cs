@@ -122,7 +122,7 @@ namespace Carbon.UI.Unity
         public void Release(TUIData data)
         {
             // Invalidate data value
-            if (((UIData)data).HasValue)
+            if (data.HasValue)
             {
                 InternalInvalidate(data.Value);
             }

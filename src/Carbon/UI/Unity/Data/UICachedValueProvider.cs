@@ -100,8 +100,7 @@ namespace Carbon.UI.Unity
             if(item.Value != null && item.Value.Equals(value))
                 return false;
 
-            TUIData typedItem = UICachedValue<TValue, TUIData>.GetCached(value);
-            item.Value = typedItem;
+            item.Value = UICachedValue<TValue, TUIData>.GetCached(value);
             return true;
         }
 

@@ -393,7 +393,7 @@ namespace Carbon.UI.Unity
             {
                 return 0f;
             }
-            return (float)range.Current / (float)range.Max;
+            return range.Current / range.Max;
         }
 
         [DataConverter]

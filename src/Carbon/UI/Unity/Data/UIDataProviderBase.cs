@@ -114,7 +114,7 @@ namespace Carbon.UI.Unity
 
 		public virtual int GetIndexOfItem(UIData item)
 		{
-			for (int i = Count, n = 0; n < i; ++n)
+			for (int count = Count, n = 0; n < count; ++n)
 			{
 				if (GetItemAtIndex(n) == item)
 				{

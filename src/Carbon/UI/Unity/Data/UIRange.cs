@@ -15,8 +15,8 @@ namespace Carbon.UI.Unity
 
         public Range(int current, int max)
         {
-            Current = (float)current;
-            Max = (float)max;
+            Current = current;
+            Max = max;
         }
 
         public Range(float current, float max)

@@ -31,7 +31,7 @@ namespace Carbon.UI.Unity
         /// </summary>
         public override UIData GetItemAtIndex(int i)
         {
-            return (UIData)this[i];
+            return this[i];
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Carbon.UI.Unity
                 int count = Count;
                 for (int i = 0; i < count; i++)
                 {
-                    UIValue<TValue> tested = (UIValue<TValue>)this[i];
+                    UIValue<TValue> tested = this[i];
                     if (tested != null)
                     {
                         if (tested == item || tested.Equals(asTypedData.Value))
@@ -82,8 +82,7 @@ namespace Carbon.UI.Unity
 
             for (int i = 0; i < Count; i++)
             {
-                TUIData itemData = this[i];
-                if (object.Equals(asTyped.Value, itemData.Value))
+                if (object.Equals(asTyped.Value, this[i].Value))
                     return i;
             }
 

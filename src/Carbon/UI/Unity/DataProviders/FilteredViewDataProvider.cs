@@ -114,8 +114,7 @@ namespace Carbon.UI.Unity.DataProviders {
             if (mSource == null)
                 return -1;
 
-            int index = mSource.GetIndexOfItem(item);
-            return mFilteredIndexes.IndexOf(index);
+            return mFilteredIndexes.IndexOf(mSource.GetIndexOfItem(item));
         }
 
         public UIData GetItemAtIndex(int i) {
@@ -132,8 +131,7 @@ namespace Carbon.UI.Unity.DataProviders {
             if (mSource == null)
                 return -1;
 
-            int index = mSource.GetIndexOfValue(uiData);
-            return mFilteredIndexes.IndexOf(index);
+            return mFilteredIndexes.IndexOf(mSource.GetIndexOfValue(uiData));
         }
         #endregion
     }
