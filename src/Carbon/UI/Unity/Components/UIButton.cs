@@ -9,7 +9,7 @@ namespace Carbon.UI.Unity
 {
 	public class UIButton : UIButtonBase<UIButtonStyle>, ILocalizableComponent, ITextDisplayer
 	{
-		protected static Dictionary<int, List<UIButton>> kGroups = new Dictionary<int, List<UIButton>>();
+		protected static Dictionary<int, List<UIButton>> sGroups = new Dictionary<int, List<UIButton>>();
 		public enum BehaviorType
 		{
 			Button,
@@ -150,13 +150,13 @@ namespace Carbon.UI.Unity
 			{
 				List<UIButton> group;
 
-				if (kGroups.TryGetValue(m_Group, out group))
+				if (sGroups.TryGetValue(m_Group, out group))
 				{
 					group.Add(this);
 				}
 				else
 				{
-					kGroups.Add(m_Group, new List<UIButton>{ this });
+					sGroups.Add(m_Group, new List<UIButton>{ this });
 				}
 			}
 
@@ -169,7 +169,7 @@ namespace Carbon.UI.Unity
 
 			List<UIButton> group;
 
-			if (kGroups.TryGetValue(m_Group, out group))
+			if (sGroups.TryGetValue(m_Group, out group))
 			{
 				group.Remove(this);
 			}
@@ -206,7 +206,7 @@ namespace Carbon.UI.Unity
 				case BehaviorType.Radio:
 					List<UIButton> group;
 
-					if (kGroups.TryGetValue(m_Group, out group))
+					if (sGroups.TryGetValue(m_Group, out group))
 					{
 						foreach (UIButton button in group)
 						{

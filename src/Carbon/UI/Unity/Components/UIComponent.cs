@@ -383,7 +383,7 @@ namespace Carbon.UI.Unity
 					{
 						if (binding.Type == UIDataBinding.BindingType.Event)
 						{
-							RegisterEvent(binding.ActionEventType, new EventHandler(binding.FireEvent));
+							RegisterEvent(binding.ActionEventType, binding.FireEvent);
 						}
 					}
 				}
@@ -586,9 +586,9 @@ namespace Carbon.UI.Unity
 		{
 			mPassedReferenceComponent = uiEvent.Owner;
 
-			var dataTuple = mPassedReferenceComponent == null ? null : UIDataBinder.Instance.GetData(mPassedReferenceComponent);
+			var data = mPassedReferenceComponent == null ? null : UIDataBinder.Instance.GetData(mPassedReferenceComponent);
 
-			SetUIData(dataTuple);
+			SetUIData(data);
 		}
 
 		[CarbonUnityEditorInfo("When called, clears the databinding if the caller is the last component to pass ui data")]

@@ -132,7 +132,7 @@ namespace Carbon.UI.Unity
             {
                 m_ScrollBar.Scrollable = new ScrollAdapter
                 {
-                    ItemCountFunc = ScrolltemCount,
+                    ItemCountFunc = ScrollItemCount,
                     ItemsPerScrollFunc = ScrollItemStride,
                     ItemsPerPageFunc = ScrollItemsPerPage,
                     ScrollAction = Scroll,
@@ -140,8 +140,8 @@ namespace Carbon.UI.Unity
                 };
 
                 m_ScrollBar.transform.SetAsLastSibling();
-                int horizontal = (int)DetermineScrollSize(UIScrollBar.ScrollOrientation.Horizontal);
-                int vertical = (int)DetermineScrollSize(UIScrollBar.ScrollOrientation.Vertical);
+                int horizontal = DetermineScrollSize(UIScrollBar.ScrollOrientation.Horizontal);
+                int vertical = DetermineScrollSize(UIScrollBar.ScrollOrientation.Vertical);
 
                 mMaxScrollItemsVisible = horizontal * vertical;
                 mScrollItemStride = (m_ScrollBar.Orientation == UIScrollBar.ScrollOrientation.Horizontal) ? horizontal : vertical;
@@ -366,7 +366,7 @@ namespace Carbon.UI.Unity
         protected virtual void RefreshDataForFilterChange()
         {
             int lastGoodOffset = mScrollOffset;
-            int totalCountMinusMatchingItemsRows = Mathf.Max((int)ScrolltemCount() - mMaxScrollItemsVisible, 0);
+            int totalCountMinusMatchingItemsRows = Mathf.Max((int)ScrollItemCount() - mMaxScrollItemsVisible, 0);
 
             if (mScrollItemStride == 0)
             {
@@ -513,8 +513,7 @@ namespace Carbon.UI.Unity
                     dataToSet = mFilteredDataProvider.GetItemAtIndex(cursoredOffset);
                 }
 
-                UIData establishedLinks = UIDataBinder.Instance.GetData(listItem);
-                if (dataToSet != establishedLinks)
+                if (dataToSet != UIDataBinder.Instance.GetData(listItem))
                 {
                     anyChanged = true;
 
@@ -750,7 +749,7 @@ namespace Carbon.UI.Unity
         }
 
         #region Scrolling
-        private float ScrolltemCount()
+        private float ScrollItemCount()
         {
             return mFilteredDataProvider.IsValid ? mFilteredDataProvider.Count : 1;
         }
@@ -762,19 +761,19 @@ namespace Carbon.UI.Unity
 
         private float ScrollItemsPerPage()
         {
-            return Mathf.Min(ScrolltemCount(), mListItems.Count);
+            return Mathf.Min(ScrollItemCount(), mListItems.Count);
         }
 
         private bool ScrollActiveCheck()
         {
-            return ScrollItemsPerPage() < ScrolltemCount();
+            return ScrollItemsPerPage() < ScrollItemCount();
         }
 
         private float Scroll(float value)
         {
             // account for row size when calculating range
             int lastGoodOffset = mScrollOffset;
-            int totalCountMinusMatchingItemsRows = Mathf.Max((int)ScrolltemCount() - mMaxScrollItemsVisible, 0);
+            int totalCountMinusMatchingItemsRows = Mathf.Max((int)ScrollItemCount() - mMaxScrollItemsVisible, 0);
 
             if (mScrollItemStride == 0)
             {
@@ -832,11 +831,11 @@ namespace Carbon.UI.Unity
         {
             if (m_ScrollBar != null)
             {
-                m_ScrollBar.OnScroll(eventData as PointerEventData);
+                m_ScrollBar.OnScroll(eventData);
             }
             else if (m_ScrollView != null)
             {
-                m_ScrollView.OnScroll(eventData as PointerEventData);
+                m_ScrollView.OnScroll(eventData);
             }
         }
         #endregion
