@@ -78,7 +78,7 @@ namespace Carbon.UI.Unity
 		public static bool MigrateDataBindingDataToSerialized(UIComponent uiComponent)
 		{
 			Legacy.LegacyBindingDefinition bindingData = null;
-			bool                           results     = false;
+			bool                           migrated    = false;
 
 			try
 			{
@@ -102,10 +102,10 @@ namespace Carbon.UI.Unity
 			{
 				WriteBindingDataFromLegacyBindingDef(uiComponent, bindingData);
 				Debug.Log("wrote data for gameObject: " + uiComponent.gameObject.name + " with binding id: " + uiComponent.BindingCacheID);
-				results = true;
+				migrated = true;
 			}
 
-			return results;
+			return migrated;
 		}
 		
 		public static bool IsUIDataModelObject(Type type)

@@ -338,12 +338,12 @@ namespace Carbon.UI.Unity
 	{
 		public static UIDisabledEvent Get(UIComponent owner)
 		{
-			UIDisabledEvent enabledEvent = Reserve();
+			UIDisabledEvent disabledEvent = Reserve();
 
-			enabledEvent.mType = EventType.ComponentDisabled;
-			enabledEvent.Owner = owner;
+			disabledEvent.mType = EventType.ComponentDisabled;
+			disabledEvent.Owner = owner;
 
-			return enabledEvent;
+			return disabledEvent;
 		}
 	}
 
@@ -390,12 +390,12 @@ namespace Carbon.UI.Unity
 	{
 		public static UIOnDisableEvent Get(UIComponent owner)
 		{
-			UIOnDisableEvent enabledEvent = Reserve();
+			UIOnDisableEvent disabledEvent = Reserve();
 
-			enabledEvent.mType = EventType.GameObjectOnDisable;
-			enabledEvent.Owner = owner;
+			disabledEvent.mType = EventType.GameObjectOnDisable;
+			disabledEvent.Owner = owner;
 
-			return enabledEvent;
+			return disabledEvent;
 		}
 	}
 }

@@ -19,10 +19,10 @@ namespace Carbon.Core.Unity.Utility
         [SerializeField]
         protected TextMeshProUGUI m_SecondTextField;
 
-        private int theDayToNextWeek = 0;
-        private int remainSeconds = 0;
-        private int remainMinutes = 0;
-        private int remainHours = 0;
+        private int mDaysToNextWeek = 0;
+        private int mRemainingSeconds = 0;
+        private int mRemainingMinutes = 0;
+        private int mRemainingHours = 0;
         private const string kZeroString = "0";
 
         private void Update()
@@ -35,29 +35,29 @@ namespace Carbon.Core.Unity.Utility
         private void CalculateTime()
         {
 
-            theDayToNextWeek = 7 - (int)DateTime.Now.DayOfWeek - 1;
-            remainHours = 24 - (DateTime.Now.TimeOfDay.Hours) - 1;
-            remainMinutes = 60 - (DateTime.Now.TimeOfDay.Minutes) - 1;
-            remainSeconds = 60 - (DateTime.Now.TimeOfDay.Seconds) - 1;
+            mDaysToNextWeek = 7 - (int)DateTime.Now.DayOfWeek - 1;
+            mRemainingHours = 24 - (DateTime.Now.TimeOfDay.Hours) - 1;
+            mRemainingMinutes = 60 - (DateTime.Now.TimeOfDay.Minutes) - 1;
+            mRemainingSeconds = 60 - (DateTime.Now.TimeOfDay.Seconds) - 1;
 
         }
 
         private void SetAllTextField()
         {
-            m_DayTextField.text = ToTimeString(theDayToNextWeek.ToString());
-            m_HourField.text = ToTimeString(remainHours.ToString());
-            m_MinuteField.text = ToTimeString(remainMinutes.ToString());
-            m_SecondTextField.text = ToTimeString(remainSeconds.ToString());
+            m_DayTextField.text = ToTimeString(mDaysToNextWeek.ToString());
+            m_HourField.text = ToTimeString(mRemainingHours.ToString());
+            m_MinuteField.text = ToTimeString(mRemainingMinutes.ToString());
+            m_SecondTextField.text = ToTimeString(mRemainingSeconds.ToString());
         }
 
         private string ToTimeString(string normalString)
         {
-            var timeFormting = normalString;
+            var timeString = normalString;
 
-            if (timeFormting.Length <= 1)
-                timeFormting = kZeroString + timeFormting;
+            if (timeString.Length <= 1)
+                timeString = kZeroString + timeString;
 
-            return timeFormting;
+            return timeString;
         }
     }
 }

@@ -13,14 +13,14 @@ namespace Carbon.UI.Unity
 {
 	public static class UIAbilityHelper
 	{
-		public static void GetCategorizedAbilities(Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, ICommanderInteractionProvider<Pres> commanderInteractionProvider, RequirementValidator<Pres> requirementValidator, int layoutIndex, bool IsObserver)
+		public static void GetCategorizedAbilities(Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, ICommanderInteractionProvider<Pres> commanderInteractionProvider, RequirementValidator<Pres> requirementValidator, int layoutIndex, bool isObserver)
 		{
             if (entity != Entity<Pres>.None)
             {
-                var buttonLayoutArray = (commanderInteractionProvider.CommanderCanControl(entity) || IsObserver) ? GetAbilityButtonLayoutArrayForEntityCurrentLifetimeStage(entity) : null;
+                var buttonLayoutArray = (commanderInteractionProvider.CommanderCanControl(entity) || isObserver) ? GetAbilityButtonLayoutArrayForEntityCurrentLifetimeStage(entity) : null;
                 if (!buttonLayoutArray.IsNullOrEmpty())
                 {
-                    DetermineAbilityButtonArrangementForLayout(buttonLayoutArray[layoutIndex], entity, localPresCommander, result, requirementValidator, IsObserver);
+                    DetermineAbilityButtonArrangementForLayout(buttonLayoutArray[layoutIndex], entity, localPresCommander, result, requirementValidator, isObserver);
                 }
             }
         }
@@ -42,17 +42,15 @@ namespace Carbon.UI.Unity
 				return;
 			}
 
-			foreach(var layout in abilityLayoutAttributes.ButtonLayoutCollection)
+			foreach(var layoutGroup in abilityLayoutAttributes.ButtonLayoutCollection)
 			{
-				var arrangement = layout.Layouts;
-
-				foreach (var subCategory in arrangement)
+				foreach (var layout in layoutGroup.Layouts)
 				{
-					foreach (var categoryEntry in subCategory.Categories)
+					foreach (var category in layout.Categories)
 					{
-						for (var j = 0; j < categoryEntry.Buttons.Length; j++)
+						for (var j = 0; j < category.Buttons.Length; j++)
 						{
-							AbilityButtonCategoryEntryAttributes buttonConfig = categoryEntry.Buttons[j];
+							AbilityButtonCategoryEntryAttributes buttonConfig = category.Buttons[j];
 							AbilityButtonAttributes abilityButtonConfig = buttonConfig.Button.Reference;
 							AbilityAttributes abilityConfig = abilityButtonConfig.Ability.Reference;
 
@@ -85,11 +83,11 @@ namespace Carbon.UI.Unity
 			return null;
 		}
 
-		private static void DetermineAbilityButtonArrangementForLayout(AbilityButtonLayoutAttributes layout, Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator, bool IsObserver)
+		private static void DetermineAbilityButtonArrangementForLayout(AbilityButtonLayoutAttributes layout, Entity<Pres> entity, Entity<Pres> localPresCommander, HashSet<AbilityButtonCategoryEntryAttributes> result, RequirementValidator<Pres> requirementValidator, bool isObserver)
 		{
 			var arrangement = layout.Categories;
 
-            if(IsObserver)
+            if(isObserver)
             {
                 //we need this because observers red-cross abilities are stored as regular buttons
                 foreach (var subCategory in arrangement)
@@ -145,15 +143,13 @@ namespace Carbon.UI.Unity
 
 		private static bool ValidateAbilityButtonDisplayRequirement(AbilityButtonAttributes abilityButtonAttributes, Entity<Pres> entity, Entity<Pres> localPresCommander, RequirementValidator<Pres> requirementValidator)
 		{
-			var abilityButtonHiddenRequirement = abilityButtonAttributes.DisplayRequirement.Reference;
+			var displayRequirement = abilityButtonAttributes.DisplayRequirement.Reference;
 
-			if (abilityButtonHiddenRequirement != null)
+			if (displayRequirement != null)
 			{
 				requirementValidator.GetContextObjectScratchpad().Add(localPresCommander);
 				RequirementContext<Pres> requirementContext = new RequirementContext<Pres>(entity, localPresCommander);
-				var shouldAbilityButtonBeHidden = RequirementHelper<Pres>.CheckRequirements(requirementValidator, requirementContext, abilityButtonHiddenRequirement, true);
-
-				return shouldAbilityButtonBeHidden;
+				return RequirementHelper<Pres>.CheckRequirements(requirementValidator, requirementContext, displayRequirement, true);
 			}
 
 			return true;

@@ -23,7 +23,7 @@ namespace Carbon.UI.Unity
 		}
 
 		private const string kInvalidDataConverter = "None";
-		private const string kTypePropertyName     = "kType";
+		private const string kTypeFieldName     = "kType";
 		private const string kTextureConverterName = "ConvertToTexture";
 
 		private static readonly Type kDirectWrapperType             = typeof(PropertyWrapper<,>);
@@ -145,11 +145,11 @@ namespace Carbon.UI.Unity
 					{
 						Type modelDataType = UIData.GetPropertyType(mDataType, mDef.ModelProperty.ToString());
 
-						FieldInfo kType = modelDataType.GetField(kTypePropertyName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+						FieldInfo typeField = modelDataType.GetField(kTypeFieldName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
 
-						if (kType != null)
+						if (typeField != null)
 						{
-							modelDataType = kType.GetValue(null) as Type;
+							modelDataType = typeField.GetValue(null) as Type;
 						}
 
 						if (mDef.DataConverterName == kTextureConverterName)
@@ -170,9 +170,9 @@ namespace Carbon.UI.Unity
 				{
 					if (!string.IsNullOrEmpty(mDef.DataConverterName) && mDef.DataConverterName != kInvalidDataConverter)
 					{
-						if ((BindingWrapper.FindFunctionWrapper(Owner, mDef.FunctionHandlerName, out Component wrapper, out string wrappedMethodName)))
+						if ((BindingWrapper.FindFunctionHandler(Owner, mDef.FunctionHandlerName, out Component handler, out string wrappedMethodName)))
 						{
-							MethodInfo[] methods = wrapper.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public);
+							MethodInfo[] methods = handler.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public);
 
 							foreach (MethodInfo info in methods)
 							{
@@ -187,7 +187,7 @@ namespace Carbon.UI.Unity
 							}
 						}
 
-						if (!Application.isPlaying && wrapper == null)
+						if (!Application.isPlaying && handler == null)
 						{
 							wrapperType = BindingWrapper.CreateWrapperType(kFunctionWrapperType, mOwnerType, viewProperty.PropertyType);
 						}
@@ -245,11 +245,11 @@ namespace Carbon.UI.Unity
 				return true;
 			}
 
-			FieldInfo kType = modelPropertyType.GetField(kTypePropertyName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+			FieldInfo typeField = modelPropertyType.GetField(kTypeFieldName, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
 
-			if (kType != null)
+			if (typeField != null)
 			{
-				modelPropertyType = kType.GetValue(null) as Type;
+				modelPropertyType = typeField.GetValue(null) as Type;
 			}
 
 			return mWrapper.IsValid(modelPropertyType);

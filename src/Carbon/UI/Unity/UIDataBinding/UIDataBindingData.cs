@@ -82,8 +82,8 @@ namespace Carbon.UI.Unity
       mDef = def != null ? def :
         (Application.isPlaying ? UIComponentDataBinding.sEmpty : new UIComponentDataBinding());
 
-      foreach (var dBindingGroupDef in mDef.DataBindingGroups)
-        base.Add(new UIDataBindingGroup(component, dBindingGroupDef));
+      foreach (var groupDef in mDef.DataBindingGroups)
+        base.Add(new UIDataBindingGroup(component, groupDef));
     }
     #endregion
     #region Collection Wrappers

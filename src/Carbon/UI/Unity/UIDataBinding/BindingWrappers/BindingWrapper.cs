@@ -23,14 +23,14 @@ namespace Carbon.UI.Unity
     public abstract bool IsValid(MethodInfo methodInfo);
 
     #region Static Helpers
-    public static bool FindFunctionWrapper(Component owner, string FunctionHandlerName, out Component component, out string functionName)
+    public static bool FindFunctionHandler(Component owner, string functionHandlerName, out Component component, out string functionName)
     {
       component = null;
       functionName = string.Empty;
-      if (string.IsNullOrEmpty(FunctionHandlerName))
+      if (string.IsNullOrEmpty(functionHandlerName))
         return false;
 
-      var split = FunctionHandlerName.Split(kFunctionBindingSeparator, 2, StringSplitOptions.RemoveEmptyEntries);
+      var split = functionHandlerName.Split(kFunctionBindingSeparator, 2, StringSplitOptions.RemoveEmptyEntries);
 
       if (split.Length == 2)
       {
@@ -88,13 +88,13 @@ namespace Carbon.UI.Unity
       return type;
     }
 
-    public static Type CreateWrapperType(Type convertorType, Type ownerType, Type viewType, Type modelType)
+    public static Type CreateWrapperType(Type wrapperType, Type ownerType, Type viewType, Type modelType)
     {
       sGenericTypeThreeParamsScratchpad[0] = ownerType;
       sGenericTypeThreeParamsScratchpad[1] = viewType;
       sGenericTypeThreeParamsScratchpad[2] = modelType;
 
-      var type = ReflectionTypeHelpers.GetGenericType(convertorType, sGenericTypeThreeParamsScratchpad);
+      var type = ReflectionTypeHelpers.GetGenericType(wrapperType, sGenericTypeThreeParamsScratchpad);
 
       sGenericTypeThreeParamsScratchpad[0] = sGenericTypeThreeParamsScratchpad[1] = sGenericTypeThreeParamsScratchpad[2] = null;
       return type;

@@ -20,15 +20,15 @@ namespace Carbon.UI.Unity
     {
       base.Initialize(binding);
 
-      Component owner;
-      if (FindFunctionWrapper(binding.Owner, binding.FunctionHandlerName, out owner, out mMethodName))
+      Component handler;
+      if (FindFunctionHandler(binding.Owner, binding.FunctionHandlerName, out handler, out mMethodName))
       {
         try
         {
           mFunction =
             (Func<UIComponent, UIData, TPropertyType>)
               Delegate.CreateDelegate(
-                ReflectionTypeHelpers.GetType<Func<UIComponent, UIData, TPropertyType>>.kType, owner,
+                ReflectionTypeHelpers.GetType<Func<UIComponent, UIData, TPropertyType>>.kType, handler,
                 mMethodName);
         }
         catch (Exception)
@@ -42,8 +42,7 @@ namespace Carbon.UI.Unity
     {
       if (mFunction != null)
       {
-        TPropertyType val = mFunction(mBinding.Owner, data);
-        mPropertySetter(val);
+        mPropertySetter(mFunction(mBinding.Owner, data));
       }
     }
 
@@ -57,7 +56,7 @@ namespace Carbon.UI.Unity
       return mFunction != null;
     }
 
-    public override bool IsValid(MethodInfo propertyType)
+    public override bool IsValid(MethodInfo methodInfo)
     {
       return true;
     }
@@ -80,16 +79,16 @@ namespace Carbon.UI.Unity
     {
       base.Initialize(binding);
 
-      Component owner;
+      Component handler;
       String methodName;
-      if (FindFunctionWrapper(binding.Owner, binding.FunctionHandlerName, out owner, out methodName))
+      if (FindFunctionHandler(binding.Owner, binding.FunctionHandlerName, out handler, out methodName))
       {
         try
         {
           mFunction =
             (Func<UIComponent, UIData, TModelPropertyType>)
               Delegate.CreateDelegate(
-                ReflectionTypeHelpers.GetType<Func<UIComponent, UIData, TModelPropertyType>>.kType, owner,
+                ReflectionTypeHelpers.GetType<Func<UIComponent, UIData, TModelPropertyType>>.kType, handler,
                 methodName);
         }
         catch (Exception)
@@ -118,8 +117,7 @@ namespace Carbon.UI.Unity
       if (mFunction != null)
       {
         TModelPropertyType result = mFunction(mBinding.Owner, data);
-        TViewPropertyType val = mConverter(result);
-        mPropertySetter(val);
+        mPropertySetter(mConverter(result));
       }
     }
     

@@ -42,9 +42,7 @@ namespace Carbon.UI.Unity
         CreateFunctionWrapper(mData, mBinding.MethodName);
       }
 
-      TProperty val = InvokeFunction();
-
-      mPropertySetter(val);
+      mPropertySetter(InvokeFunction());
     }
 
     public override bool IsValid(System.Reflection.MethodInfo methodInfo)

@@ -38,7 +38,6 @@ namespace Carbon.UI.Unity
      
     protected bool CheckDataChanged(UIData data)
     {
-      UIData previousData = mModelData;
       if (data == null)
       {
         mModelData = null;
@@ -75,8 +74,7 @@ namespace Carbon.UI.Unity
       if (!CheckDataChanged(data))
         return;
 
-      TPropertyType value = GetModelValue<TPropertyType>(mModelProperty);
-      mPropertySetter(value);
+      mPropertySetter(GetModelValue<TPropertyType>(mModelProperty));
     }
 
     public override void FireEvent(UIEvent uiEvent)

@@ -79,8 +79,7 @@ namespace Carbon.UI.Unity {
         static readonly UIService                  sInstance = new UIService();
 
         private UIService() {
-            var textures = new Dictionary<StreamableAssetDescriptor, int>(StreamableAssetDescriptor.kDefaultComparer);
-            mAssetReferenceCount.Add(ReflectionTypeHelpers.GetType<Texture>.kType, textures);
+            mAssetReferenceCount.Add(ReflectionTypeHelpers.GetType<Texture>.kType, new Dictionary<StreamableAssetDescriptor, int>(StreamableAssetDescriptor.kDefaultComparer));
         }
 
         public void AddRegistrar<TComponent>(IComponentRegistrar<TComponent> registrar) where TComponent : class {
