@@ -64,7 +64,7 @@ namespace Carbon.UI.Unity
 
 		public static void WriteBindingDataFromLegacyBindingDef(UIComponent component, Legacy.LegacyBindingDefinition bindingDef)
 		{
-			component.SerializedBindingData = new UIComponentDataBinding(Suid.NewSuid().ToString(), bindingDef);
+			component.SerializedBindingData = new UIComponentDataBinding(Guid.NewGuid().ToString(), bindingDef);
 		}
 
 		public static void DeleteBindingData(UIComponent component)
