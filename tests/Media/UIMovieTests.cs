@@ -3,13 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
-using T = Carbon.UI.Unity.UIEvent.EventType;
+using EventType = Carbon.UI.Unity.UIEvent.EventType;
 
 namespace Carbon.UI.Unity.Tests
 {
 	public class UIMovieTests : UITestHost
 	{
-		private readonly List<T> mFired = new List<T>();
+		private readonly List<EventType> mFired = new List<EventType>();
 
 		private UIMovie Movie(bool active = true, bool autoPlay = false, bool loop = false, bool hold = false)
 		{
@@ -17,7 +17,7 @@ namespace Carbon.UI.Unity.Tests
 			Host.SetField(movie, "m_AutoPlay", autoPlay);
 			Host.SetField(movie, "m_Loop", loop);
 			Host.SetField(movie, "m_WrapModeHold", hold);
-			foreach (T type in new[] { T.PlayMovie, T.StopMovie, T.PauseMovie, T.MovieFinish })
+			foreach (EventType type in new[] { EventType.PlayMovie, EventType.StopMovie, EventType.PauseMovie, EventType.MovieFinish })
 			{
 				movie.RegisterEvent(type, e => mFired.Add(e.Type));
 			}
@@ -50,25 +50,25 @@ namespace Carbon.UI.Unity.Tests
 			movie.Movie = new VideoClip();
 
 			Assert.Equal(active, movie.IsPlaying);
-			Assert.Equal(active ? new[] { T.PlayMovie } : new T[0], mFired);
+			Assert.Equal(active ? new[] { EventType.PlayMovie } : new EventType[0], mFired);
 		}
 
 		[Theory]
-		[InlineData("Play", T.PlayMovie)]
-		[InlineData("Stop", T.StopMovie)]
-		[InlineData("Pause", T.PauseMovie)]
-		public void DataEventsFireOnlyWithClip(string handler, T expected)
+		[InlineData("Play", EventType.PlayMovie)]
+		[InlineData("Stop", EventType.StopMovie)]
+		[InlineData("Pause", EventType.PauseMovie)]
+		public void DataEventsFireOnlyWithClip(string handler, EventType expected)
 		{
 			UIMovie movie = Create<UIMovie>("Movie", null, false);
-			Host.SetField(movie, "m_EventBindings", new List<UIEventBinding> { new UIEventBinding(T.UserEvent, UIEventBinding.HandlerType.Strict, movie.gameObject, "UIMovie/" + handler) });
+			Host.SetField(movie, "m_EventBindings", new List<UIEventBinding> { new UIEventBinding(EventType.UserEvent, UIEventBinding.HandlerType.Strict, movie.gameObject, "UIMovie/" + handler) });
 			movie.RegisterEvent(expected, e => mFired.Add(e.Type));
 			movie.gameObject.SetActive(true);
 			Host.RunFrame();
 
-			movie.TriggerEvent(T.UserEvent);
+			movie.TriggerEvent(EventType.UserEvent);
 			Assert.Empty(mFired);
 			movie.Movie = new VideoClip();
-			movie.TriggerEvent(T.UserEvent);
+			movie.TriggerEvent(EventType.UserEvent);
 			Assert.Equal(new[] { expected }, mFired);
 		}
 
@@ -83,7 +83,7 @@ namespace Carbon.UI.Unity.Tests
 			Host.RunFrames(5);
 
 			Assert.Equal(loop, movie.IsPlaying);
-			Assert.Equal(loop ? new[] { T.PlayMovie } : new[] { T.PlayMovie, T.MovieFinish, T.StopMovie }, mFired);
+			Assert.Equal(loop ? new[] { EventType.PlayMovie } : new[] { EventType.PlayMovie, EventType.MovieFinish, EventType.StopMovie }, mFired);
 		}
 
 		[Theory]

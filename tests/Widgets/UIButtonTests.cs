@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 using Btn = UnityEngine.EventSystems.PointerEventData.InputButton;
-using T = Carbon.UI.Unity.UIEvent.EventType;
+using EventType = Carbon.UI.Unity.UIEvent.EventType;
 
 namespace Carbon.UI.Unity.Tests
 {
@@ -15,7 +15,7 @@ namespace Carbon.UI.Unity.Tests
 			Create<TextMeshProUGUI>("Text", button);
 			Create<UnityEngine.UI.RawImage>("Texture", button).gameObject.AddComponent<UITexture>();
 			Wake(button);
-			Record(button, T.LeftClick, T.RightClick, T.Select, T.Deselect, T.TextChange);
+			Record(button, EventType.LeftClick, EventType.RightClick, EventType.Select, EventType.Deselect, EventType.TextChange);
 			return button;
 		}
 
@@ -43,7 +43,7 @@ namespace Carbon.UI.Unity.Tests
 			Click(button);
 			Click(button);
 			Host.RunFrame(0.6f);
-			Record(button, T.DoubleLeftClick);
+			Record(button, EventType.DoubleLeftClick);
 			Click(button);
 			Click(button);
 			Click(button);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
-using T = Carbon.UI.Unity.UIEvent.EventType;
+using EventType = Carbon.UI.Unity.UIEvent.EventType;
 
 namespace Carbon.UI.Unity.Tests
 {
@@ -10,7 +10,7 @@ namespace Carbon.UI.Unity.Tests
 		private UIClickableComponent NewClickable(params (string, object)[] fields)
 		{
 			UIClickableComponent clickable = Wake(Make<UIClickableComponent>("C", null, fields));
-			Record(clickable, T.LeftClick);
+			Record(clickable, EventType.LeftClick);
 			return clickable;
 		}
 
@@ -37,7 +37,7 @@ namespace Carbon.UI.Unity.Tests
 		public void HidingForgetsThePointer()
 		{
 			UIClickableComponent clickable = NewClickable();
-			Record(clickable, T.MouseOut, T.GameObjectOnDisable);
+			Record(clickable, EventType.MouseOut, EventType.GameObjectOnDisable);
 			clickable.OnPointerEnter(Ptr());
 			clickable.gameObject.SetActive(false);
 			clickable.gameObject.SetActive(true);
@@ -52,7 +52,7 @@ namespace Carbon.UI.Unity.Tests
 		public void SecondClickWithinHalfASecondAndAHandlerIsADoubleClick()
 		{
 			UIClickableComponent clickable = NewClickable();
-			Record(clickable, T.DoubleLeftClick);
+			Record(clickable, EventType.DoubleLeftClick);
 			Click(clickable);
 			Click(clickable);
 			Host.RunFrame(0.6f);

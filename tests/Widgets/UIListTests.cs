@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using T = Carbon.UI.Unity.UIEvent.EventType;
+using EventType = Carbon.UI.Unity.UIEvent.EventType;
 
 namespace Carbon.UI.Unity.Tests
 {
@@ -50,10 +50,10 @@ namespace Carbon.UI.Unity.Tests
 		public void LeftPressOnItemSelectsPerBehaviourAndFiresItemClick(string behaviour, int selected)
 		{
 			UIList list = Fill(Wake(NewList(3, ("m_ItemClickBehavior", behaviour), ("m_SelectFirstItem", false))), "a", "b", "c");
-			Record(list, T.Select, T.ItemClick);
+			Record(list, EventType.Select, EventType.ItemClick);
 
-			((IPointerDownHandler)list.ListItems[1]).OnPointerDown(Ptr(PointerEventData.InputButton.Right));
-			((IPointerDownHandler)list.ListItems[1]).OnPointerDown(Ptr());
+			list.ListItems[1].OnPointerDown(Ptr(PointerEventData.InputButton.Right));
+			list.ListItems[1].OnPointerDown(Ptr());
 
 			Assert.Equal(selected, list.SelectedIndex);
 			Assert.Equal(new[] { false, selected == 1, false }, list.ListItems.Select(i => i.Selected));

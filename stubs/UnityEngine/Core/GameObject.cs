@@ -78,9 +78,9 @@ namespace UnityEngine
 			{
 				return;
 			}
-			bool was = activeInHierarchy;
+			bool wasActive = activeInHierarchy;
 			m_ActiveSelf = value;
-			Engine.OnActiveInHierarchyChanged(this, was);
+			Engine.OnActiveInHierarchyChanged(this, wasActive);
 		}
 
 		public T AddComponent<T>()
