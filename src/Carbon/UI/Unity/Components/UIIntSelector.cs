@@ -54,15 +54,15 @@ namespace Carbon.UI.Unity
             foreach (var data in m_SelectorDataList)
             {
                 var enable = data.Id == selectedId;
-                foreach (var gameObject in data.DataList)
+                foreach (var dataObject in data.DataList)
                 {
-                    if (!mDisabledObjectScratchpad.Contains(gameObject))
+                    if (!mDisabledObjectScratchpad.Contains(dataObject))
                     {
-                        mDisabledObjectScratchpad.Add(gameObject);
+                        mDisabledObjectScratchpad.Add(dataObject);
                     }
-                    if (enable && !mEnabledObjectScratchpad.Contains(gameObject))
+                    if (enable && !mEnabledObjectScratchpad.Contains(dataObject))
                     {
-                        mEnabledObjectScratchpad.Add(gameObject);
+                        mEnabledObjectScratchpad.Add(dataObject);
                     }
                 }
             }

@@ -21,9 +21,9 @@ namespace Carbon.UI.Unity
                 if (m_Value != value)
                 {
                     m_Value         = value;
-                    mEdittingSlider = true;
+                    mEditingSlider = true;
                     Slider.value    = m_Value;
-                    mEdittingSlider = false;
+                    mEditingSlider = false;
                 }
             }
         }
@@ -40,17 +40,17 @@ namespace Carbon.UI.Unity
                 if (!mRange.Equals(value))
                 {
                     mRange                  = value;
-                    mEdittingSlider         = true;
+                    mEditingSlider         = true;
                     Slider.minValue         = mRange.Current;
                     Slider.maxValue         = mRange.Max;
                     Slider.value            = m_Value;
-                    mEdittingSlider         = false;
+                    mEditingSlider         = false;
                 }
             }
         }
 #endif
 
-        private bool mEdittingSlider;
+        private bool mEditingSlider;
 
         protected override void Start()
         {
@@ -72,7 +72,7 @@ namespace Carbon.UI.Unity
 
         private void HandleSliderChanged(float newValue)
         {
-            if (mInitialized && !mEdittingSlider && newValue != m_Value)
+            if (mInitialized && !mEditingSlider && newValue != m_Value)
             {
                 FireEvent(UIChangeFloatValueEvent.Get(this, newValue));
             }

@@ -69,14 +69,12 @@ namespace Carbon.UI.Unity
         {
             if (Image.fillMethod == Image.FillMethod.Horizontal)
             {
-                var rect = Image.rectTransform;
-                float position = (Image.fillAmount - 0.5f) * rect.rect.width;
+                float position = (Image.fillAmount - 0.5f) * Image.rectTransform.rect.width;
                 m_EndOfProgressAnchor.anchoredPosition = new Vector2(position * (Image.fillOrigin == 1 ? -1 : 1), 0);
             }
             else
             {
-                var rect = Image.rectTransform;
-                float position = (Image.fillAmount - 0.5f) * rect.rect.height;
+                float position = (Image.fillAmount - 0.5f) * Image.rectTransform.rect.height;
                 m_EndOfProgressAnchor.anchoredPosition = new Vector2(0, position * (Image.fillOrigin == 1 ? -1 : 1));
             }
         }

@@ -146,11 +146,11 @@ namespace Carbon.UI.Unity
                 m_Thumb.gameObject.SetActiveExt(Scrollable.ScrollActive);
             }
 
-            if(m_Value == 1f && !mScrollEndFired)
+            if(m_Value == kMaxValue && !mScrollEndFired)
             {
                 FireEvent(UIScrollEndEvent.Get(this));
             }
-            mScrollEndFired = m_Value == 1f;
+            mScrollEndFired = m_Value == kMaxValue;
         }
 
         public void ResetScroll(UIEvent uiEvent)
@@ -222,9 +222,9 @@ namespace Carbon.UI.Unity
             if (!m_Thumb.MouseDownState())
                 return;
 
-            UIBeginDragEvent ede = uiEvent as UIBeginDragEvent;
+            UIBeginDragEvent beginDragEvent = uiEvent as UIBeginDragEvent;
             UpdateModifierValue();
-            mThumbBeginDragLocalPosition = m_Thumb.RectTransform.InverseTransformPoint(ede.Data.position);
+            mThumbBeginDragLocalPosition = m_Thumb.RectTransform.InverseTransformPoint(beginDragEvent.Data.position);
         }
 
         private void OnThumbMouseDrag(UIEvent uiEvent)
@@ -232,12 +232,12 @@ namespace Carbon.UI.Unity
             if (!m_Thumb.MouseDownState())
                 return;
 
-            UIDragEvent ede = uiEvent as UIDragEvent;
-            Vector2 delta = ede.Data.delta;
-            Vector2 position = m_Thumb.RectTransform.InverseTransformPoint(ede.Data.position);
+            UIDragEvent dragEvent = uiEvent as UIDragEvent;
+            Vector2 delta = dragEvent.Data.delta;
+            Vector2 position = m_Thumb.RectTransform.InverseTransformPoint(dragEvent.Data.position);
 
-            float itemCount = Scrollable != null ? Mathf.Ceil(Scrollable.ItemCount / Scrollable.ItemsPerScroll) : 1f;
-            float oneScrollHeight = (TrackHeight - ThumbHeight) / itemCount;
+            float scrollStepCount = Scrollable != null ? Mathf.Ceil(Scrollable.ItemCount / Scrollable.ItemsPerScroll) : 1f;
+            float oneScrollHeight = (TrackHeight - ThumbHeight) / scrollStepCount;
             float mouseMove = 0f;
             if(m_Orientation == ScrollOrientation.Vertical)
             {

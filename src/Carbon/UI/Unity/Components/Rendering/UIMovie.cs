@@ -140,12 +140,12 @@ namespace Carbon.UI.Unity
 
             if (GetComponent<RawImage>() != null)
             {
-                if(mFadeIn && GetComponent<RawImage>().color.a < kMaxAplha)
+                if(mFadeIn && GetComponent<RawImage>().color.a < kMaxAlpha)
                 {
-                    AddAplha();
+                    AddAlpha();
                 }
 
-                if (GetComponent<RawImage>().color.a >= kMaxAplha)
+                if (GetComponent<RawImage>().color.a >= kMaxAlpha)
                 {
                     mFadeIn = false;
                 }
@@ -261,13 +261,13 @@ namespace Carbon.UI.Unity
 
         private bool mFadeIn = false;
 
-        private const float kMaxAplha = 1.0f;
+        private const float kMaxAlpha = 1.0f;
         private const float kFadeinRate = 0.02f;
 
         /// <summary>
         /// Interpolate the alpha of the movie element
         /// </summary>
-        private void AddAplha()
+        private void AddAlpha()
         {
             var temp = GetComponent<RawImage>().color;
             temp.a += kFadeinRate;

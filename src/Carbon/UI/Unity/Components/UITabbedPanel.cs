@@ -41,11 +41,11 @@ namespace Carbon.UI.Unity
             base.Initialize();
         }
 
-        public void ShowPanel(string name)
+        public void ShowPanel(string tabName)
         {
             foreach (var tab in m_Tabs)
             {
-                var showTab                 = tab.Name == name;
+                var showTab                 = tab.Name == tabName;
 
                 tab.Panel.Alpha             = showTab ? 1F : 0F;
 
